@@ -1,0 +1,9 @@
+using UnityEngine;
+using Blocksters.Terrain.chunk;
+
+/// <summary>
+/// This has no members yet.
+/// </summary>
+public class AchievePet
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component with no fields or behaviour of its own.
+/// </summary>
+public class BulletScreenManage : MonoBehaviour {
+
+}

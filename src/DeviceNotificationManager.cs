@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This has no members yet.
+/// </summary>
+public class DeviceNotificationManager : MonoBehaviour {
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using gotye;
+using Announce;
+
+public class IOSCallBAck : MonoBehaviour {
+}

@@ -1,0 +1,11 @@
+using Boomlagoon.JSON;
+using SimpleJSON;
+using UnityEngine;
+
+/// <summary>
+/// Component with only an empty constructor.
+/// </summary>
+public class LDMenuButtonsOption : MonoBehaviour
+{
+    public LDMenuButtonsOption() { }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds debug settings only; Update does nothing with them.
+/// </summary>
+public class LDTestTools:MonoBehaviour
+{
+    public bool deleteAll;
+    public bool initEveryDay;
+    public bool addDiamond;
+    public int Diamond = 10000;
+
+	void Update()
+	{
+	}
+}
