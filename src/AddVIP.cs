@@ -1,5 +1,4 @@
 using UnityEngine;
-using Announce;
 using gotye;
 using System.Collections.Generic;
 

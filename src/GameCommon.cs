@@ -6,6 +6,7 @@ public enum PackageType
 {
     ThreeNet = 3,
     ThreeNet_And_QD = 9,
+    QD,
 }
 
 public class GameCommon

@@ -1,6 +1,5 @@
 using UnityEngine;
 using gotye;
-using Announce;
 
 public class IOSCallBAck : MonoBehaviour {
 }

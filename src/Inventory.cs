@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using RallaVan.MiniJSON;
-using Blocksters.Performance;
 using UnityEngine;
 
 public class Inventory : MonoBehaviour

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using Blocksters.Terrain.chunk;
 using System.Collections.Generic;
-using Blocksters.Terrain.renderer;
-using Boxit;
 using Blocksters.MathLib;
 
 /// <summary>

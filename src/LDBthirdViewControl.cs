@@ -1,9 +1,6 @@
 using Blocksters.Terrain;
 using Blocksters.Terrain.chunk;
 using UnityEngine;
-using LeroStuff.Database;
-using Behave.Runtime;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Switches between first person (this camera off, overlay cameras on) and third person (this

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Announce;
-using Package;
 using gotye;
 
 public class LDIAP : MonoBehaviour

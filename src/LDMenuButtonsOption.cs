@@ -1,5 +1,3 @@
-using Boomlagoon.JSON;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>

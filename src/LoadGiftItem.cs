@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Blocksters.Logger;
 /// <summary>
 /// Shop window for the paid item bundles. Bundles are keyed 1 to 8 in the lookup tables, and the
 /// selected bundle is tracked by state, where state1 is bundle 1 and so on.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Blocksters.Terrain;
+using chunk = Blocksters.Terrain.chunk;
 
 public class PetExperience : MonoBehaviour
 {

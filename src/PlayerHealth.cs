@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using Blocksters.Terrain;
+using chunk = Blocksters.Terrain.chunk;
 
 public class PlayerHealth : HealthBase
 {

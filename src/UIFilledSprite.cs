@@ -1,4 +1,3 @@
-using Boxit.v2.UIExternal;
 using UnityEngine;
 
 [ExecuteInEditMode]

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The HUD's elevator buttons.
+/// </summary>
+public class ElevatorActions : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The hardcore-mode marker the player health refers to.
+/// </summary>
+public class HardcoreMode : MonoBehaviour
+{
+}

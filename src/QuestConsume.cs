@@ -1,0 +1,24 @@
+/// <summary>
+/// Passes while the inventory holds count units of the item, and uses them up when the option is
+/// taken. target names who consumes them ("Player" or a pet) and is shown only.
+/// </summary>
+public class QuestConsume : QuestCollect
+{
+	protected string target;
+
+	public QuestConsume(QuestXml.Consume consumeXml, Quest quest) : base(consumeXml, quest)
+	{
+		target = consumeXml.target;
+	}
+
+	public override bool Verify()
+	{
+		return ignore || QuestManager.instance.collector.CanConsume(item, data, count);
+	}
+
+	public override void Activate()
+	{
+		if (!ignore)
+			QuestManager.instance.collector.Consume(item, data, count);
+	}
+}

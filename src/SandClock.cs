@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The HUD's sand clock button.
+/// </summary>
+public class SandClock : MonoBehaviour
+{
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine's RuntimePlatform (the platform the player runs on).
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor,
+		OSXPlayer,
+		WindowsPlayer,
+		OSXWebPlayer,
+		WindowsWebPlayer,
+		WindowsEditor,
+		IPhonePlayer,
+		Android,
+		LinuxPlayer,
+		FlashPlayer,
+		NaCl
+	}
+}

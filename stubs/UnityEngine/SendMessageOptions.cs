@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine's SendMessageOptions (whether a message without receiver is an error).
+namespace UnityEngine
+{
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+}
