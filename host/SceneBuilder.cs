@@ -48,6 +48,30 @@ public class SceneBuilder
 		return go;
 	}
 
+	/// <summary>The game's component of that type on the object at the path, added when missing.</summary>
+	public T Add<T>(string path) where T : Component
+	{
+		GameObject go = Object(path);
+		T component = go.GetComponent<T>();
+		return component != null ? component : go.AddComponent<T>();
+	}
+
+	/// <summary>Tags the object at the path.</summary>
+	public GameObject Tag(string path, string tag)
+	{
+		GameObject go = Object(path);
+		go.tag = tag;
+		return go;
+	}
+
+	/// <summary>A prefab: an asset root out of the scene that the code instantiates.</summary>
+	public GameObject Prefab(string name)
+	{
+		GameObject go = Hide(name);
+		go.prefab = true;
+		return go;
+	}
+
 	/// <summary>The object stays inactive when the scene starts, as a closed window does.</summary>
 	public GameObject Hide(string path)
 	{
@@ -129,7 +153,7 @@ public class SceneBuilder
 		{
 			if (IsGameType(type))
 			{
-				Component[] existing = all.Select(g => g.GetComponent(type)).Where(x => x != null).ToArray();
+				Component[] existing = all.Where(g => !g.transform.root.gameObject.prefab).Select(g => g.GetComponent(type)).Where(x => x != null).ToArray();
 				if (existing.Length == 1)
 					return existing[0];
 			}

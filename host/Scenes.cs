@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The scenes the code loads by name, as their objects and the game's components on them.
-public static class Scenes
+// Each part of a scene is built in its own file (Scenes.*.cs); the core objects are here.
+public static partial class Scenes
 {
 	public static void Register()
 	{
@@ -13,15 +14,37 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add("UI Root/Camera", "UICamera");
+		MenuWorlds(scene);
+		MenuShop(scene);
 		scene.Build();
 	}
 
 	static void PlayingMobile()
 	{
 		SceneBuilder scene = new SceneBuilder();
-		scene.Add("UI Root/Camera", "UICamera");
+		PlayingCore(scene);
+		Windows(scene);
+		Chat(scene);
+		Achievements(scene);
+		Quests(scene);
+		Items(scene);
+		Shop(scene);
+		PlayerAndWorld(scene);
+		scene.Build();
+	}
+
+	/// <summary>The objects that every part of the game scene finds by tag or path.</summary>
+	static void PlayingCore(SceneBuilder scene)
+	{
+		scene.Tag("Main Camera", "MainCamera");
+		scene.Add("Main Camera", "Camera", "CameraEffect");
+		scene.Tag("Terrain", "Terrain");
+		scene.Add("Terrain", "TerrainLoader", "MasterDatabase");
+		scene.Tag("Player", "Player");
+		scene.Add("UI Root/Camera", "UICamera", "UICustomCursor");
+		scene.Tag("UI Root/Settings", "Settings");
+		scene.Tag("UI Root/Inventory", "Inventory");
 		scene.Add("HUD/Compass", "Compass");
 		scene.Add("HUD/Coord", "Coord");
-		scene.Build();
 	}
 }

@@ -25,6 +25,8 @@ namespace UnityEngine
 		public Transform transform { get { return transformValue; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
+		/// <summary>Stand-in only: a prefab asset, kept inactive out of the scene; Instantiate copies it as an active object.</summary>
+		public bool prefab;
 		public int layer { get; set; }
 
 		public bool CompareTag(string tag) { return this.tag == tag; }

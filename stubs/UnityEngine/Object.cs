@@ -92,7 +92,7 @@ namespace UnityEngine
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			clone.transform.localScale = source.transform.localScale;
-			if (source.activeSelf)
+			if (source.activeSelf || source.prefab)
 				clone.SetActive(true);
 			return map[original];
 		}
