@@ -44,17 +44,17 @@ public class Commands
 				}
 			case "send":
 				{
-					string[] parts = rest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-					GameObject go = parts.Length > 1 ? Find(parts[0]) : null;
-					if (go != null)
-						go.SendMessage(parts[1], parts.Length > 2 ? parts[2] : null, SendMessageOptions.DontRequireReceiver);
+					string tail;
+					GameObject go = FindLeading(rest, out tail);
+					string[] parts = tail.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+					if (go != null && parts.Length > 0)
+						go.SendMessage(parts[0], parts.Length > 1 ? parts[1] : null, SendMessageOptions.DontRequireReceiver);
 					break;
 				}
 			case "text":
 				{
-					string[] parts = rest.Split(new[] { ' ' }, 2);
-					GameObject go = Find(parts[0]);
-					string words2 = parts.Length > 1 ? parts[1] : "";
+					string words2;
+					GameObject go = FindLeading(rest, out words2);
 					if (go == null)
 						break;
 					UIInput input = go.GetComponent<UIInput>();
@@ -64,7 +64,7 @@ public class Commands
 					else if (label != null)
 						label.text = words2;
 					else
-						output.WriteLine("nothing to type into at " + parts[0]);
+						output.WriteLine("nothing to type into at " + PathOf(go.transform));
 					break;
 				}
 			default:
@@ -73,6 +73,23 @@ public class Commands
 		}
 		Engine.Step();
 		return true;
+	}
+
+	/// <summary>The object named by the longest leading words of "PATH REST" (a path may hold spaces, as "UI Root"); tail is the rest.</summary>
+	GameObject FindLeading(string rest, out string tail)
+	{
+		for (int i = rest.Length; i > 0; i = rest.LastIndexOf(' ', i - 1))
+		{
+			GameObject go = GameObject.Find(rest.Substring(0, i));
+			if (go != null)
+			{
+				tail = rest.Substring(i).Trim();
+				return go;
+			}
+		}
+		tail = "";
+		output.WriteLine("no active object at " + rest);
+		return null;
 	}
 
 	GameObject Find(string path)
@@ -104,6 +121,9 @@ public class Commands
 			foreach (UITextList list in root.GetComponentsInChildren<UITextList>())
 				foreach (string text in list.Lines)
 					output.WriteLine(PathOf(list.transform) + ": " + text);
+			foreach (UnityEngine.UI.Text text in root.GetComponentsInChildren<UnityEngine.UI.Text>())
+				if (text.enabled && !string.IsNullOrEmpty(text.text))
+					output.WriteLine(PathOf(text.transform) + ": " + text.text);
 		}
 	}
 

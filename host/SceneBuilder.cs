@@ -109,7 +109,7 @@ public class SceneBuilder
 			roots.Add(go);
 		}
 		else
-			go.transform.parent = parent.transform;
+			go.transform.SetParent(parent.transform, false);
 		all.Add(go);
 		return go;
 	}

@@ -7,7 +7,10 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("Menu", Menu);
+		// Build order as the code counts levels: "PlayingMobile" is level 2 (AutoLoadGame).
+		Engine.RegisterScene("Mineral", Mineral);
 		Engine.RegisterScene("PlayingMobile", PlayingMobile);
+		Engine.RegisterScene("Farm", Farm);
 	}
 
 	static void Menu()
@@ -43,7 +46,7 @@ public static partial class Scenes
 		scene.Tag("Player", "Player");
 		scene.Add("UI Root/Camera", "UICamera", "UICustomCursor");
 		scene.Tag("UI Root/Settings", "Settings");
-		scene.Tag("UI Root/Inventory", "Inventory");
+		scene.Tag("Player/Inventory", "Inventory");
 		scene.Add("HUD/Compass", "Compass");
 		scene.Add("HUD/Coord", "Coord");
 	}

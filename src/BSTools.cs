@@ -35,12 +35,11 @@ public class BSTools : MonoBehaviour
     private int index = 1;
     void Update()
     {
-        // The lists and index are never cleared, so each later press appends the whole catalogue
-        // again and keeps counting from the last number.
         if (Input.GetKeyDown(KeyCode.T))
         {
-            // FileMode.Create truncates an existing file, so each press rewrites it from the start
-            // with the accumulated lists.
+            Start();
+            index = 1;
+            // FileMode.Create truncates an existing file, so each press rewrites it from the start.
             FileStream fs = new FileStream("D:\\bssss.txt", FileMode.Create, FileAccess.Write);
             StreamWriter sw = new StreamWriter(fs);
             // Requires inv to be assigned in the inspector before T is pressed.

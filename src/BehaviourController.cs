@@ -22,6 +22,7 @@ public class BehaviourController : MonoBehaviour
 	public GameObject teleportEffect;
 
 	float nextAttack;
+	bool angry;
 
 	void Update()
 	{
@@ -51,6 +52,12 @@ public class BehaviourController : MonoBehaviour
 
 		if (target != null)
 		{
+			if (!angry)
+			{
+				// The name label turns to its angry colour (NameColor) at the first attack.
+				angry = true;
+				BroadcastMessage("ChangeNameColor", SendMessageOptions.DontRequireReceiver);
+			}
 			nextAttack = Time.time + attackInterval;
 			target.Attacked(-attackDamage, own, null);
 		}

@@ -15,11 +15,13 @@ public class CharPrefs
 	private static CharPrefs current;
 
 	private string name;
+	private string path;
 	private Dictionary<string, string> values = new Dictionary<string, string>();
 
 	private CharPrefs(string name)
 	{
 		this.name = name;
+		path = GetCharPath(name);
 	}
 
 	public static string GetCharPath(string name)
@@ -59,7 +61,7 @@ public class CharPrefs
 	}
 
 	/// <summary>
-	/// The current character, loaded from its file when the default character changed; "Player"
+	/// The current character, loaded from its file when the default character or the data folder changed; "Player"
 	/// when none was chosen.
 	/// </summary>
 	public static CharPrefs Current()
@@ -69,7 +71,7 @@ public class CharPrefs
 		{
 			name = "Player";
 		}
-		if (current == null || current.name != name)
+		if (current == null || current.path != GetCharPath(name))
 		{
 			current = new CharPrefs(name);
 			string path = GetCharPath(name);

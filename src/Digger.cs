@@ -70,6 +70,10 @@ public class Digger : MonoBehaviour
 			{
 				OnDestroyBlock(block, target);
 			}
+			if (dropChance != null)
+			{
+				dropChance.Drop(new Vector3(target.X + 0.5f, target.Y + 0.5f, target.Z + 0.5f));
+			}
 		}
 	}
 }

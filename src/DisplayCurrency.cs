@@ -19,8 +19,10 @@ public class DisplayCurrency : MonoBehaviour
 	/// </summary>
 	private static int prevPoints = 0;
 	private static float incrementSpeed;
-	private static DateTime startTime = DateTime.Now; // Time that this money animation began.
-	private static DateTime lastTime = DateTime.Now;  // The realtime of the last frame that the animation was updated
+	private static DateTime startTime = Now; // Time that this money animation began.
+	private static DateTime lastTime = Now;  // The realtime of the last frame that the animation was updated
+	// The realtime as the engine keeps it (Time.realtimeSinceStartup), so the count follows the frames.
+	private static DateTime Now { get { return DateTime.MinValue.AddSeconds(Time.realtimeSinceStartup); } }
 
 	void OnEnable()
 	{
@@ -37,8 +39,8 @@ public class DisplayCurrency : MonoBehaviour
 	void OnCurrencyChange(int points)
 	{
 		SetLabel(prevPoints);
-		startTime = DateTime.Now;
-		lastTime = DateTime.Now;
+		startTime = Now;
+		lastTime = Now;
 		StartCoroutine(GradualChangeCurrency());
 	}
 
@@ -54,8 +56,8 @@ public class DisplayCurrency : MonoBehaviour
 			if (incrementSpeed < minIncSpeed) incrementSpeed = minIncSpeed;
 			while (prevPoints < DiamondManager.value)
 			{
-				TimeSpan diff = DateTime.Now - lastTime;
-				lastTime = DateTime.Now;
+				TimeSpan diff = Now - lastTime;
+				lastTime = Now;
 				// Step by real elapsed time; truncation to int can give 0 on a short frame and the
 				// gain then waits for later frames.
 				prevPoints += (int)(incrementSpeed * (float)diff.TotalSeconds);
@@ -70,8 +72,8 @@ public class DisplayCurrency : MonoBehaviour
 			if (incrementSpeed > -30) incrementSpeed = -30;
 			while (prevPoints > DiamondManager.value)
 			{
-				TimeSpan diff = DateTime.Now - lastTime;
-				lastTime = DateTime.Now;
+				TimeSpan diff = Now - lastTime;
+				lastTime = Now;
 				prevPoints += (int)(incrementSpeed * (float)diff.TotalSeconds);
 				if (prevPoints < DiamondManager.value) prevPoints = DiamondManager.value;
 				SetLabel(prevPoints);
@@ -87,7 +89,7 @@ public class DisplayCurrency : MonoBehaviour
 		if (particles != null) particles.SetActive(true);
 		// Particles and rotation run until incDuration after the latest change.
 		DateTime finalTime = startTime.AddSeconds(incDuration);
-		yield return new WaitForSeconds((float)(finalTime - DateTime.Now).TotalSeconds);
+		yield return new WaitForSeconds((float)(finalTime - Now).TotalSeconds);
         if (tween != null)
         {
             tween.enabled = false;

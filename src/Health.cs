@@ -37,6 +37,27 @@ public class Health : HealthBase
 		return T.Mobs(mobType.ToString());
 	}
 
+	protected override void Start()
+	{
+		base.Start();
+		ReloadNames();
+	}
+
+	/// <summary>
+	/// A pet shows the name its owner gave it (PetNames); PetNames sends this again after a rename.
+	/// </summary>
+	void ReloadNames()
+	{
+		if (this is PetHealth && NameLabel != null)
+		{
+			string name = PetNames.GetPetName(Helper.ParseEnum<PetNames.Type>(mobType.ToString()));
+			if (!string.IsNullOrEmpty(name))
+			{
+				NameLabel.text = name;
+			}
+		}
+	}
+
 	public void UpdateBars()
 	{
 		if (healthBar != null)

@@ -19,6 +19,7 @@ public class InstallVersion : MonoBehaviour
     {
         versionText = version.text;
         _worldManager = worldManager;
+        Get();
     }
 
     /// <summary>

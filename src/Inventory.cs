@@ -397,7 +397,7 @@ public class Inventory : MonoBehaviour
         }
 
         isPaused = isWindowOpen();
-        SendMessage("Pause", isPaused);
+        SendMessage("Pause", isPaused, SendMessageOptions.DontRequireReceiver);
 
         if (dieGameObject.activeInHierarchy || (UIInput.current != null && UIInput.current.selected) || !allowInput || dailyDiamondsWindow.activeInHierarchy)
             return;

@@ -65,8 +65,8 @@ public class LDLocalUsrID:MonoBehaviour
     {
         try
         {
-            // CreateText overwrites the file; this throws if the worlds folder is missing, and the
-            // empty catch swallows it.
+            // CreateText overwrites the file; the worlds folder is made first on a first install.
+            _fileInfo.Directory.Create();
             _streamWriter = _fileInfo.CreateText();
             _text = LDUtil.UsrID;
             _streamWriter.Write(_text);

@@ -230,7 +230,7 @@ public class LDUnlock : MonoBehaviour
 		else
 		{
 			print(newCharacterPanel.gameObject);
-			newCharacterPanel.SendMessage("CreateProfile");
+			newCharacterPanel.SendMessage("CreateProfile", 0);
 
 		}
 	}

@@ -183,15 +183,17 @@ public class LDUtil : MonoBehaviour
 	{
 		WWW www = form == null ? new WWW(url) : new WWW(url, form);
 		DateTime end = DateTime.UtcNow.AddSeconds(timeout);
-		while (!www.isDone)
+		// The reply is taken in a later frame, never within the call that sent the request.
+		do
 		{
+			yield return null;
 			if (DateTime.UtcNow > end)
 			{
 				Debug.LogWarning("Request timed out: " + url);
 				yield break;
 			}
-			yield return null;
 		}
+		while (!www.isDone);
 		Dictionary<string, object> data = string.IsNullOrEmpty(www.error) ? Json.Deserialize(www.text) as Dictionary<string, object> : null;
 		if (data == null)
 		{

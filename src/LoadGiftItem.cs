@@ -692,6 +692,10 @@ public class LoadGiftItem : MonoBehaviour {
             }
             else
             {
+                for (int i = 0; i < index; i++)
+                {
+                    inventoryCollector.Remove(strItem[i], (byte)data[i], itemCount[i]);
+                }
                 return true;
             }
 

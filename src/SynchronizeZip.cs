@@ -292,6 +292,8 @@ public class SynchronizeZip : MonoBehaviour
         foreach (var de in delta.Entries)
         {
             string entryPath = Path.Combine(Application.persistentDataPath, de.Path.Remove(0, 1));
+            if (Path.GetExtension(entryPath) == ".zip")
+                entryPath = Path.ChangeExtension(entryPath, null); // a world is kept zipped remotely, as a folder here
             if (de.MetaData == null || de.MetaData.Is_Deleted)
             {
                 if (Directory.Exists(entryPath))

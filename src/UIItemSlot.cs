@@ -97,7 +97,7 @@ public class UIItemSlot : MonoBehaviour
 
 	void Update()
 	{
-		Redraw();
+		UpdateItem();
 	}
 
 	void Pick(int count)

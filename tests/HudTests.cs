@@ -1,5 +1,9 @@
+using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+
+// Job 23: the HUD readouts; job 25: what shows with and without a game pad.
 
 public class HudTests
 {
@@ -28,6 +32,74 @@ public class HudTests
 			compass.player.eulerAngles = new Vector3(0f, 90f, 0f);
 			play.Do("wait 0.1");
 			Assert.Equal(90f, compass.compasArrowTransform.eulerAngles.z, 3);
+		}
+	}
+
+	[Fact]
+	public void FpsLabelShowsFramesChunksMemoryAndPosition()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			string shown = play.Do("wait 1", "show HUD/FPS");
+			Assert.Contains("HUD/FPS: 30.00 FPS", shown);
+			Assert.Matches(new Regex(@"\d+ Chunks\n\d+\.\d\d [KM]B\n\(0, 0, 0\)"), shown);
+			Assert.Equal(Color.green, GameObject.Find("HUD/FPS").GetComponent<UILabel>().color);
+		}
+	}
+
+	[Fact]
+	public void LevelShowsOneBasedWithALeadingSpaceUnderTen()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			Assert.Contains("HUD/Level:  1", play.Do("wait 0.1", "show HUD/Level"));
+			Experience exp = GameObject.Find("Player").GetComponent<Experience>();
+			exp.curLvl = 9;
+			exp.AddjustCurrentExperience(exp.maxExp);
+			Assert.Contains("HUD/Level: 11", play.Do("show HUD/Level"));
+		}
+	}
+
+	[Fact]
+	public void CountdownShowsMinutesAndSecondsAndHoursFromOneHour()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			UIDisplayTime time = new GameObject("Clock").AddComponent<UIDisplayTime>();
+			time.label = time.gameObject.AddComponent<UILabel>();
+			time.finalTime = DateTime.Now.AddSeconds(65.5);
+			play.Do("wait 0.1");
+			Assert.Equal("01:06", time.label.text);
+			time.finalTime = DateTime.Now.AddHours(2).AddSeconds(-0.5);
+			play.Do("wait 0.1");
+			Assert.Equal("02:00:00", time.label.text);
+			time.gameObject.SetActive(false);
+			Assert.False(time.label.enabled);
+		}
+	}
+
+	[Fact]
+	public void PadObjectsShowOnlyWithTheirPad()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			string shown = play.Do("wait 0.1", "show HUD");
+			Assert.Contains("HUD/Touch Controls/Label: Touch controls", shown);
+			Assert.DoesNotContain("Pad buttons", shown);
+		}
+		ControllerCheck.hasController = true;
+		try
+		{
+			using (Play play = new Play("PlayingMobile"))
+			{
+				string shown = play.Do("wait 0.1", "show HUD");
+				Assert.Contains("HUD/Pad Hints/Label: Pad buttons", shown);
+				Assert.DoesNotContain("Touch controls", shown);
+			}
+		}
+		finally
+		{
+			ControllerCheck.hasController = false;
 		}
 	}
 }

@@ -37,11 +37,15 @@ namespace Blocksters.Terrain.chunk
 				byName[t.name] = t;
 		}
 
-		/// The block type with that name, or null when no block has it (most items are not blocks).
+		/// The block type with that name; every item of the game has one (a plain solid cube unless listed above).
 		public static BlockType GetByName(string name)
 		{
 			BlockType t;
-			return name != null && byName.TryGetValue(name, out t) ? t : null;
+			if (name == null)
+				return null;
+			if (!byName.TryGetValue(name, out t))
+				byName[name] = t = new BlockType(name, BlockType.Shape.Cube, true, false);
+			return t;
 		}
 	}
 

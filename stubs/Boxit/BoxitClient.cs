@@ -40,17 +40,30 @@ namespace Boxit
 			return m.UTCDateModified.Ticks.ToString("D20") + "|" + m.Path;
 		}
 
+		// The paths the remote held at the last delta or upload since (a file beside the remote folder);
+		// one of them gone now was deleted remotely, and is listed once.
+		static string IndexFile
+		{
+			get { return RemoteFolder.TrimEnd('/', '\\') + ".index"; }
+		}
+
 		/// Every file and folder changed after the cursor, oldest first, PageSize a page;
-		/// the cursor is the last entry's time and path (empty means from the start).
+		/// the cursor is the last entry's time and path (empty means from the start, which
+		/// also lists the remotely deleted paths, without metadata).
 		public IEnumerator GetDelta(string cursor, Action<Delta> onSuccess, Action<string> onError)
 		{
 			yield return null;
 			string root = RemoteFolder;
-			var all = Directory.GetFileSystemEntries(root, "*", SearchOption.AllDirectories)
-				.Select(p => Meta("/" + Path.GetRelativePath(root, p).Replace('\\', '/')))
+			var present = Directory.GetFileSystemEntries(root, "*", SearchOption.AllDirectories)
+				.Select(p => "/" + Path.GetRelativePath(root, p).Replace('\\', '/')).ToArray();
+			var all = present.Select(Meta)
 				.Where(m => string.CompareOrdinal(Key(m), cursor ?? string.Empty) > 0)
 				.OrderBy(m => Key(m), StringComparer.Ordinal).ToList();
 			var delta = new Delta { Cursor = cursor, Has_More = all.Count > PageSize };
+			if (string.IsNullOrEmpty(cursor) && File.Exists(IndexFile))
+				foreach (string gone in File.ReadAllLines(IndexFile).Except(present))
+					delta.Entries.Add(new DeltaEntry { Path = gone });
+			File.WriteAllLines(IndexFile, present);
 			foreach (var m in all.Take(PageSize))
 			{
 				delta.Entries.Add(new DeltaEntry { Path = m.Path, MetaData = m });
@@ -100,6 +113,7 @@ namespace Boxit
 			File.Copy(localPath, target, true);
 			DateTime now = DateTime.UtcNow;
 			File.SetLastWriteTimeUtc(target, new DateTime(now.Ticks - now.Ticks % TimeSpan.TicksPerSecond, DateTimeKind.Utc));
+			File.AppendAllLines(IndexFile, new[] { remotePath });
 			if (onProgress != null)
 				onProgress(1f);
 			onSuccess(Meta(remotePath));

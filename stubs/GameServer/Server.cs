@@ -168,7 +168,7 @@ namespace GameServer
 				else if (path == "/vip/info")
 					reply = VipInfo(form["uid"]);
 				else if (path == "/time")
-					reply = new { result = 1, time = DateTime.Now.ToString(TimeFormat), timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+					reply = new { result = 1, time = Now().ToString(TimeFormat), timestamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
 				else if (path == "/user/nickname")
 					reply = NickName(form["uid"], form["nickName"]);
 				else
@@ -269,7 +269,14 @@ namespace GameServer
 			List<object> special = new List<object>();
 			foreach (object[] a in vipAwards)
 				special.Add(new { name = a[0], count = a[1], day = vip ? vipDay : 0, today = vip });
-			return new { result = 1, time = DateTime.Now.ToString(TimeFormat), vip = vip ? 1 : 0, vipDay = vip ? vipDay : 0, normalDay = normalDay, normalAwards = normal, vipAwards = special };
+			return new { result = 1, time = Now().ToString(TimeFormat), vip = vip ? 1 : 0, vipDay = vip ? vipDay : 0, normalDay = normalDay, normalAwards = normal, vipAwards = special };
+		}
+
+		/// <summary>The server's clock: GAME_SERVER_TIME ("yyyy-MM-dd HH:mm:ss" or "HH:mm") when set, else the machine's.</summary>
+		static DateTime Now()
+		{
+			string time = Environment.GetEnvironmentVariable("GAME_SERVER_TIME");
+			return string.IsNullOrEmpty(time) ? DateTime.Now : DateTime.Parse(time, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		static object NickName(string uid, string nickName)

@@ -46,6 +46,12 @@ public class UIInput : MonoBehaviour
 		else if (current == this) current = null;
 	}
 
+	/// <summary>Return submits the selected input, as NGUI's does.</summary>
+	void Update()
+	{
+		if (mSelected && Input.GetKeyDown(KeyCode.Return)) Submit();
+	}
+
 	/// <summary>Stand-in only: the player pressed return, sending functionName with the text to eventReceiver (or its own object).</summary>
 	public void Submit()
 	{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animation and AnimationState (animate nothing; keep per-clip state).
+// Stand-in for the Unity engine's Animation and AnimationState (animate nothing; keep per-clip state and the clip last faded to).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,7 +18,11 @@ namespace UnityEngine
 			}
 		}
 
-		public void CrossFade(string name, float fadeLength) { }
+		string playing;
+
+		public void CrossFade(string name, float fadeLength) { playing = name; }
+
+		public bool IsPlaying(string name) { return playing == name; }
 	}
 
 	public class AnimationState

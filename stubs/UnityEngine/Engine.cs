@@ -1,4 +1,4 @@
-// Stand-in only (no Unity counterpart): the player loop and the host's handle on it — scenes, frames, the live objects.
+// Stand-in for the Unity engine's player loop (no Unity counterpart of its own): the host's handle on scenes, frames and the live objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +20,9 @@ namespace UnityEngine
 		/// <summary>Destroys everything (no messages), sets the clock to 0 and clears Input; registered scenes stay.</summary>
 		public static void Reset()
 		{
+			// As when the program quits: every object is destroyed with its OnDisable and OnDestroy.
+			foreach (GameObject root in Roots())
+				DestroyNow(root);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;
