@@ -49,6 +49,30 @@ public class WindowsTests
 	}
 
 	[Fact]
+	public void APadButtonOpensItsWindowOnlyWhileThePadIsConnected()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			Inventory inv = Settings;
+			play.Do("wait 1");
+			try
+			{
+				XboxController.dPadLeft = true;
+				Engine.Step();
+				Assert.False(inv.questGameObject.activeInHierarchy);
+				XboxController.connected = true;
+				Engine.Step();
+				Assert.True(inv.questGameObject.activeInHierarchy);
+			}
+			finally
+			{
+				XboxController.connected = false;
+				XboxController.dPadLeft = false;
+			}
+		}
+	}
+
+	[Fact]
 	public void TappedStationsOpenTheirPanelInTheInventoryAndTheChestClosesWithIt()
 	{
 		using (Play play = new Play("PlayingMobile"))
