@@ -49,7 +49,7 @@ public static partial class Scenes
 /// <summary>
 /// The start's handle on the chat service for what the scene has no button for: a second player in
 /// the room (Say), the player's friend requests through the game's FriendsManage (AddFriend, SearchFriend)
-/// with the friend list and matches printed, and the device's network (Network off|on).
+/// with the friend list and matches printed, the device's network (Network off|on), and full rooms (Fill N).
 /// </summary>
 public class ChatHost : MonoBehaviour, UserListener
 {
@@ -81,6 +81,14 @@ public class ChatHost : MonoBehaviour, UserListener
 	void Network(string state)
 	{
 		Application.internetReachability = state == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+	}
+
+	/// <summary>The service drops the player, and the first n rooms fill up with others.</summary>
+	void Fill(string n)
+	{
+		GotyeAPI.GetInstance().Logout();
+		for (int i = 0; i < int.Parse(n); i++)
+			GotyeAPI.FillRoom(204577 + i);
 	}
 
 	static GotyeRoom Room()

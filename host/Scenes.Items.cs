@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Blocksters.Terrain.chunk;
 using UnityEngine;
 
@@ -29,7 +28,6 @@ public static partial class Scenes
 		collector.drops = ItemsLootPrefab(scene, "ItemDrop", null);
 		scene.Add<SphereCollider>(bag).radius = 1.5f;
 		scene.Add<BSTools>(bag).inv = scene.Add<InvDatabase>(bag);
-		ItemsUseInventory(collector, equipment);
 
 		// The quick slot bar: ten slots, all open on this screen's width (the modifier spans them).
 		GameObject bar = ItemsPart(scene, ref inv.quickSlotBar, "quickSlotBar");
@@ -133,20 +131,6 @@ public static partial class Scenes
 		return drop;
 	}
 
-	/// <summary>There is one player inventory: what the parts built before this one point at goes to it.</summary>
-	static void ItemsUseInventory(InventoryCollector collector, InvEquipment equipment)
-	{
-		foreach (GameObject root in Engine.Roots())
-			foreach (MonoBehaviour b in root.GetComponentsInChildren<MonoBehaviour>(true))
-				foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-				{
-					if (f.FieldType == typeof(InventoryCollector) && b != collector)
-						f.SetValue(b, collector);
-					else if (f.FieldType == typeof(InvEquipment))
-						f.SetValue(b, equipment);
-				}
-	}
-
 	/// <summary>The inventory's object for that field: the one set already, else the child the scene gives it.</summary>
 	static GameObject ItemsPart(SceneBuilder scene, ref GameObject field, string name, bool hidden = false)
 	{
@@ -228,7 +212,7 @@ public static partial class Scenes
 		PurchaseSpeedUp speedUp = scene.Add<PurchaseSpeedUp>(path + "/SpeedUp");
 		scene.Add<Collider>(path + "/SpeedUp");
 		speedUp.costLabel = scene.Add<UILabel>(path + "/SpeedUp/Cost");
-		speedUp.displayTime = scene.Add<UITimedFill>(path + "/SpeedUp/Time");
+		speedUp.displayTime = scene.Add<UIDisplayTime>(path + "/SpeedUp/Time");
 		speedUp.displayTime.label = scene.Add<UILabel>(path + "/SpeedUp/Time/Label");
 		speedUp.enabled = false;
 		output.speedUp = speedUp;

@@ -111,5 +111,11 @@ public static partial class Scenes
 		// The NPCs the player taps.
 		scene.Add<NPCButton>("NPCs/Guide").npc = "Guide";
 		scene.Add<NPCButton>("NPCs/Merchant").npc = "Merchant";
+		// The guide can leave by teleport (its controller attacks nothing); the merchant's goods are
+		// what the store node rolls.
+		scene.Add<BehaviourController>("NPCs/Guide").targetTag = "NPC";
+		manager.storeInv = scene.Add<StoreInventory>("NPCs/Merchant");
+		manager.storeInv.storeItems = new System.Collections.Generic.List<InvDatabase.GameItem> {
+			new InvDatabase.GameItem { name = "Bread", count = 1 }, new InvDatabase.GameItem { name = "Stick", count = 4 } };
 	}
 }

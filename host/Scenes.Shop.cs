@@ -18,7 +18,7 @@ public static partial class Scenes
 		// The player's inventory collector (the items' part fills its storages).
 		InventoryCollector collector = scene.Add<InventoryCollector>("Player/Inventory");
 
-		// The diamond shop: a button per pack sends LDIAP.CreatOrder with the pack's order number.
+		// The diamond shop: a tap on a pack sends LDIAP.CreatOrder with the pack's order number.
 		string w = ShopWindow(scene, ref inv.purchaseDiamondWindow, "UI Root/Purchase Diamonds");
 		LDPurchaseDiamondsWindow packs = scene.Add<LDPurchaseDiamondsWindow>(w);
 		packs.netItems = scene.Object(w + "/NetItems");
@@ -27,6 +27,8 @@ public static partial class Scenes
 		List<GameObject> bonusText = new List<GameObject>();
 		foreach (string pack in new[] { "MessageItems/Diamond_100", "MessageItems/Diamond_700", "NetItems/Diamond_100", "NetItems/Diamond_700", "NetItems/Diamond_2550" })
 		{
+			int order = pack.EndsWith("_100") ? 0 : pack.EndsWith("_700") ? 3 : 5;
+			UIEventListener.Get(scene.Object(w + "/" + pack)).onClick = go => LDIAP.Instance.CreatOrder(order);
 			bonus.Add(scene.Object(w + "/" + pack + "/FirstPurchase"));
 			bonusText.Add(ShopLabel(scene, w + "/" + pack + "/FirstPurchaseDes", "首次购买双倍").gameObject);
 		}

@@ -66,9 +66,10 @@ public static partial class Scenes
 		inv.coloringIndexIcon = scene.Object(w + "/Coloring Index Icon");
 		inv.recipeBookIcon = WinButton(scene, w + "/Recipe Book Icon", inv.gameObject, "InitRecipeBook");
 		inv.creativeBookIcon = WinButton(scene, w + "/Creative Book Icon", inv.gameObject, "ShowCreativeBook");
-		inv.ItemsStore = scene.Object(w + "/Items Store");
-		inv.ShopTools = WinWindow(scene, w + "/Shop Tools", "Shop", false);
-		inv.ShopToolsTables = scene.Object(w + "/Shop Tools Tables");
+		// The shop's panels are closed as game mode leaves them; X opens them.
+		inv.ItemsStore = scene.Hide(w + "/Items Store");
+		inv.ShopTools = WinWindow(scene, w + "/Shop Tools", "Shop");
+		inv.ShopToolsTables = scene.Hide(w + "/Shop Tools Tables");
 		scene.Add<UICheckbox>(w + "/Shop Tools Tables/Table/ControlSettingsButton");
 		scene.Add<UIButtonMessage>(w + "/Shop Tools Tables/Table/ControlSettingsButton");
 		WinButton(scene, w + "/Close", inv.gameObject, "GameMode");

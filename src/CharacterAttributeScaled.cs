@@ -101,4 +101,10 @@ public class CharacterAttributeScaled : MonoBehaviour
 		CharPrefs.Current().SetFloat(Key + " Value", value);
 		CharPrefs.Current().Save();
 	}
+
+	// The player's save (Inventory.Save, exit to menu) broadcasts this.
+	void SaveCharacterData()
+	{
+		Save();
+	}
 }

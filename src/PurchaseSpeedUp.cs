@@ -8,7 +8,7 @@ using System;
 public class PurchaseSpeedUp : MonoBehaviour
 {
 	public int costPerMinute;
-	public UITimedFill displayTime;
+	public UIDisplayTime displayTime;
 	public UILabel costLabel;
 	public string variant;
 
@@ -21,6 +21,26 @@ public class PurchaseSpeedUp : MonoBehaviour
 			double minutes = (displayTime.finalTime - DateTime.Now).TotalMinutes;
 			return minutes <= 0 ? 0 : (int)Math.Ceiling(minutes) * costPerMinute;
 		}
+	}
+
+	// The time left (its label) and the cost show only while a craft can be sped up.
+	void Awake()
+	{
+		displayTime.enabled = false;
+	}
+
+	void OnEnable()
+	{
+		displayTime.enabled = true;
+		if (costLabel != null)
+			costLabel.enabled = true;
+	}
+
+	void OnDisable()
+	{
+		displayTime.enabled = false;
+		if (costLabel != null)
+			costLabel.enabled = false;
 	}
 
 	void Update()

@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Fills a sprite from startTime to finalTime on the wall clock and shows the time left;
-/// OnComplete is raised once for each finalTime reached while enabled.
+/// Fills a sprite from startTime to finalTime on the wall clock and shows the time left while it
+/// is enabled; OnComplete is raised once for each finalTime reached while enabled.
 /// </summary>
 public class UITimedFill : MonoBehaviour
 {
@@ -15,6 +15,18 @@ public class UITimedFill : MonoBehaviour
 	public event Action OnComplete;
 
 	DateTime completed;
+
+	void OnEnable()
+	{
+		if (label != null)
+			label.enabled = true;
+	}
+
+	void OnDisable()
+	{
+		if (label != null)
+			label.enabled = false;
+	}
 
 	void Update()
 	{

@@ -54,20 +54,22 @@ public class AchievementTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			play.Do("wait 0.5", "send Player Hit Zombie", "send Player Hit Zombie", "wait 0.1");
-			Assert.Equal(2, CharPrefs.Current().GetInt("Achieve: Zombie Hunter kill 0"));
-
-			Engine.LoadScene("PlayingMobile");
-			string printed = play.Do("wait 0.5", "show HUD/Achievement Button", Open, "wait 0.1");
-			Assert.Equal("2/5", Row("Zombie Hunter").count.text);
-			Assert.Contains("HUD/Achievement Button/Count: 1", printed);
-			Assert.DoesNotContain("Notification", printed);
+			play.Do("wait 0.5", "send Player Hit Zombie", "send Player Hit Zombie", "wait 0.1", "press Settings", "wait 0.1", "click UI Root/Settings Window/Main/Save");
+			string name = PlayerPrefs.GetString("DefaultCharacter", "");
 
 			PlayerPrefs.SetString("DefaultCharacter", "Other");
 			Engine.LoadScene("PlayingMobile");
 			play.Do("wait 0.5", Open, "wait 0.1");
 			Assert.Equal("0/5", Row("Zombie Hunter").count.text);
 			Assert.Equal("0/1", Row("First Blood").count.text);
+
+			// Back to the first character: its prefs are read again from its file.
+			PlayerPrefs.SetString("DefaultCharacter", name);
+			Engine.LoadScene("PlayingMobile");
+			string printed = play.Do("wait 0.5", "show HUD/Achievement Button", Open, "wait 0.1");
+			Assert.Equal("2/5", Row("Zombie Hunter").count.text);
+			Assert.Contains("HUD/Achievement Button/Count: 1", printed);
+			Assert.DoesNotContain("Notification", printed);
 		}
 	}
 

@@ -70,6 +70,19 @@ public class ChatTests
 	}
 
 	[Fact]
+	public void ANameTheGameServerGaveAnotherPlayerIsNotSaved()
+	{
+		using (Play play = Chat())
+			Nick(play, "Zed");
+		using (Play play = Chat())
+		{
+			Assert.DoesNotContain("欢迎加入", Nick(play, "Zed"));
+			Assert.Equal("", PlayerPrefs.GetString("nNickName"));
+			Assert.NotEqual("Zed", GameObject.Find("UI Root/Chat Nick/Input").GetComponent<UILabel>().text);
+		}
+	}
+
+	[Fact]
 	public void FullRoomsArePassedOverUntilAllAreFull()
 	{
 		GotyeAPI.ResetService();
@@ -169,11 +182,11 @@ public class ChatTests
 	{
 		using (Play play = Chat())
 		{
-			Nick(play, "Alex");
+			Nick(play, "Alan");
 			string shown = play.Do("send ChatHost Say hi", "wait 0.5", "send ChatHost AddFriend Steve", "wait 0.5");
 			Assert.Contains("Notification: 添加好友", shown);
 			Assert.Contains("Friends: Steve", shown);
-			Assert.Contains("Found: Alex", play.Do("send ChatHost SearchFriend Al", "wait 0.5"));
+			Assert.Contains("Found: Alan", play.Do("send ChatHost SearchFriend Al", "wait 0.5"));
 		}
 	}
 }

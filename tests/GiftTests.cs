@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,47 @@ public class GiftTests
 			Assert.Contains("Notification: 今日已经领取", play.Do("click UI Root/GiftWindow(Clone)/ReciveButton"));
 			Assert.Equal(diamonds, DiamondManager.value);
 			Assert.Equal(empty, bag.EmptyCount());
+		}
+	}
+
+	static bool GiftLight()
+	{
+		return GameObject.Find("HUD/Gift Button").GetComponent<GiftButton>().buttonLight.enabled;
+	}
+
+	/// <summary>A restart of the game on the server's day: the VIP info is asked again.</summary>
+	static void Restart(Play play, string serverTime)
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_TIME", serverTime);
+		LDGameState.GetVIPinfo = false;
+		Engine.Reset();
+		Engine.LoadScene("PlayingMobile");
+		play.Do("wait 2");
+	}
+
+	[Fact]
+	public void GiftButtonStaysDarkAfterTheDaysClaimAndLightsAgainOnTheNextDay()
+	{
+		ShopTests.FreshServer();
+		try
+		{
+			using (Play play = new Play("PlayingMobile"))
+			{
+				Restart(play, "2026-03-02 10:00:00");
+				play.Do("click HUD/Gift Button", "wait 1", "click UI Root/GiftWindow(Clone)/ReciveButton");
+				Restart(play, "2026-03-02 18:00:00");
+				Assert.False(GiftLight());
+
+				Restart(play, "2026-03-03 09:00:00");
+				Assert.True(GiftLight());
+				string shown = play.Do("click HUD/Gift Button", "wait 1", "show UI Root/GiftWindow(Clone)/NormalTable/Day2_1");
+				Assert.Contains("Day2_1/Tip: 今天", shown);
+				Assert.Contains("Notification: 领取成功", play.Do("click UI Root/GiftWindow(Clone)/ReciveButton"));
+			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_TIME", null);
 		}
 	}
 

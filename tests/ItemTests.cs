@@ -12,7 +12,7 @@ public class ItemTests
 	static InventoryCollector Collector => GameObject.Find("Player/Inventory").GetComponent<InventoryCollector>();
 
 	[Fact]
-	public void DugBlockGoesToAQuickSlotThatHoldsItAndTheCharacterKeepsIt()
+	public void DugBlockGoesToAQuickSlotThatHoldsAndUsesItAndTheCharacterKeepsIt()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
@@ -22,6 +22,10 @@ public class ItemTests
 			play.Do("wait 1");
 			Assert.Equal(1, Collector.Count("Stone", 0));
 			Assert.Equal("Stone", Collector.weapon.name);
+			// Using the held item (a block placed) takes a unit from its slot; the last one empties the hand.
+			play.Do("send Player/Inventory Consume", "wait 0.1");
+			Assert.Equal(0, Collector.Count("Stone", 0));
+			Assert.Null(Collector.weapon);
 		}
 	}
 
@@ -106,9 +110,12 @@ public class ItemTests
 			play.Do("click " + Furnace + "/SpeedUp", "wait 0.1");
 			Assert.NotNull(GameObject.Find("UI Root/Charge Options"));
 			DiamondManager.Award(10);
-			play.Do("press Exit", "wait 0.1", "click Blocks/Furnace", "wait 0.1", "click " + Furnace + "/SpeedUp", "wait 0.1", "click " + Furnace + "/Output", "wait 0.1");
+			string shown = play.Do("press Exit", "wait 0.1", "click Blocks/Furnace", "wait 0.1", "click " + Furnace + "/SpeedUp", "wait 0.1", "click " + Furnace + "/Output", "wait 0.1", "show " + Furnace);
 			Assert.Equal(2, Collector.Count("Iron Bar", 0));
 			Assert.Equal(6, DiamondManager.value);
+			// Nothing is left to speed up: no cost and no time left show.
+			Assert.DoesNotContain("SpeedUp/", shown);
+			Assert.DoesNotContain("Progress/", shown);
 		}
 	}
 

@@ -144,6 +144,25 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ALaterCharacterCostsDiamondsByTheWorldTierAndSpendsThem()
+	{
+		using (Play play = new Play())
+		{
+			NewWorld(play, "A");
+			CharPrefs.Create("P1");
+			CharPrefs.Create("P2");
+			play.Do("click UI Root/MainMenu/NewCharacter", "text UI Root/NewCharacter/Name Cid", "click UI Root/NewCharacter/Create");
+			Assert.Contains("50", play.Do("show UI Root/Cost"));
+			Assert.False(File.Exists(CharPrefs.GetCharPath("Cid")));
+			DiamondManager.Award(60);
+			play.Do("click UI Root/Cost/Yes");
+			Assert.Equal("PlayingMobile", Application.loadedLevelName);
+			Assert.True(File.Exists(CharPrefs.GetCharPath("Cid")));
+			Assert.Equal(10, DiamondManager.value);
+		}
+	}
+
+	[Fact]
 	public void SyncStopsAtTheFullVersionPrompt()
 	{
 		using (Play play = new Play())

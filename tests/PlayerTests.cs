@@ -24,12 +24,16 @@ public class PlayerTests
 			Assert.InRange(day.time - time, 0.34f, 0.35f);
 			play.Do("send Player Spawn Zombie", "wait 1.5");
 			Assert.Equal(85, player.GetHealth());
+			player.attributes[InvStat.Identifier.Mana].value = 30;
+			player.attributes[InvStat.Identifier.Breath].value = 30;
 			play.Do("send Player GetAttacked -200", "wait 1");
 			Assert.True(player.IsDead());
 			Assert.Contains("UI Root/Die/Message/Label: Leveling down...", play.Do("show UI Root/Die"));
 			play.Do("click UI Root/Die/Respawn", "wait 3");
 			Assert.False(player.IsDead());
 			Assert.Equal(100, player.GetHealth());
+			Assert.Equal(100, player.attributes[InvStat.Identifier.Mana].value);
+			Assert.Equal(100, player.attributes[InvStat.Identifier.Breath].value);
 			Assert.Equal(4.5f, player.transform.position.x);
 			Assert.Equal(0.5f, player.transform.position.z);
 			Assert.Null(GameObject.Find("UI Root/Die"));
@@ -68,7 +72,8 @@ public class PlayerTests
 		using (Play play = new Play("PlayingMobile"))
 		{
 			PlayerHealth player = Player();
-			play.Do("wait 11", "send Player GetAttacked -200", "wait 1");
+			play.Do("wait 11", "send Player AddjustCurrentExperience 150", "send Player GetAttacked -200", "wait 1");
+			Assert.Equal(0, player.GetComponent<Experience>().curLvl);
 			Assert.Contains("钻石不足", play.Do("click UI Root/Die/Revive", "wait 1", "show UI Root/Charge Options"));
 			play.Do("click UI Root/Charge Options/Close", "wait 1");
 			Assert.True(player.IsDead());

@@ -43,6 +43,8 @@ public class QuestTests
 			Assert.Null(GameObject.Find(Window));
 			shown = play.Do("click HUD/Quest Button", "wait 0.5", "show UI Root/Quests");
 			Assert.Contains("Title: Welcome", shown);
+			shown = play.Do("click UI Root/Quests/Table/Quest Entry(Clone)", "wait 0.5", "show " + Window);
+			Assert.Contains("Dialog: First, walk around a little.", shown);
 
 			// Walking, then opening the inventory, pass the automatic options.
 			shown = play.Do("press Exit", "wait 0.2", "press Forward", "wait 1", "press Inventory", "wait 0.5", "press Exit", "wait 0.5");
@@ -153,12 +155,45 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void CollectingAndPlacingStoneEndCraftingAndTheGuideTeleportsAway()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			Restart(play, "Welcome", "#end", "Crafting", "stone");
+			string shown = play.Do("click NPCs/Guide", "wait 0.2", "show " + Window, "click " + Window + "/Option1", "wait 0.5");
+			Assert.Contains("Dialog: Bring me 2 Stone.", shown);
+			Assert.Equal("stone", QuestManager.instance.questsTitle["Crafting"].StepID);
+
+			Collector().Collect("Stone", 0, 2);
+			shown = play.Do("click " + Window + "/Close", "wait 0.2", "click NPCs/Guide", "wait 0.2", "show " + Window, "click " + Window + "/Option1", "wait 0.5", "show " + Window);
+			Assert.Contains("Dialog: That is good stone.", shown);
+			Assert.Contains("REWARD: 30 Exp", shown);
+			Assert.Contains("Dialog: Now hold a Stone and place it.", shown);
+
+			// Placing the held stone (one unit used out of the hand) moves on once no window is open.
+			shown = play.Do("click " + Window + "/Close", "wait 0.2", "click UI Root/Quick Slots/Slot1", "send Player/Inventory Consume", "wait 0.5");
+			Assert.Contains("QUEST PLACE: 1/1 Stone", shown);
+			shown = play.Do("click NPCs/Guide", "wait 0.2", "show " + Window, "click " + Window + "/Option1", "wait 1");
+			Assert.Contains("Dialog: Well built!", shown);
+			Assert.Contains("QUEST COMPLETE: Crafting", shown);
+			Assert.Null(GameObject.Find("NPCs/Guide"));
+		}
+	}
+
+	[Fact]
 	public void TheDailyQuestFailsWithoutBreadPaysWithItAndRestartsOnTheNextDay()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			play.Do("wait 1");
-			string shown = play.Do("click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option1", "wait 1", "click NPCs/Merchant", "wait 0.2", "show " + Window);
+			// Its other option opens the merchant's store, whose goods are rolled once.
+			string shown = play.Do("wait 1", "click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option2", "wait 0.5", "show UI Root/Store NPC");
+			Assert.Contains("Title: Store", shown);
+			var goods = QuestManager.instance.storeInv.shown;
+			Assert.Equal(2, goods.Count);
+			play.Do("press Exit", "wait 0.2", "click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option2", "wait 0.5", "press Exit", "wait 0.2");
+			Assert.Same(goods, QuestManager.instance.storeInv.shown);
+
+			shown = play.Do("click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option1", "wait 1", "click NPCs/Merchant", "wait 0.2", "show " + Window);
 			Assert.Contains("Dialog: You have no bread! Come back with 2 Bread.", shown);
 			shown = play.Do("click " + Window + "/Option1", "wait 0.5", "show " + Window);
 			Assert.Contains("Dialog: Bring me 2 Bread today", shown);

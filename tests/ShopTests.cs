@@ -43,7 +43,7 @@ public class ShopTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			string shown = play.Do("wait 1", "send Billing CreatOrder 0", "show UI Root/Charge Options", "click UI Root/Charge Options/Pay");
+			string shown = play.Do("wait 1", "send UI Root/Settings ShowPurchaseDiamond", "click UI Root/Purchase Diamonds/MessageItems/Diamond_100", "show UI Root/Charge Options", "click UI Root/Charge Options/Pay");
 			Assert.Contains("Title: 购买钻石", shown);
 			Assert.Contains("Des: 花费6元购买100钻石", shown);
 			Assert.Contains("FirstPurchase: 首次购买另赠100钻石", shown);

@@ -83,6 +83,7 @@ public class WindowsTests
 			{
 				string shown = play.Do("click Blocks/" + station, "show UI Root/Inventory Window");
 				Assert.Contains("Title: " + station, shown);
+				Assert.DoesNotContain("Shop Tools", shown);
 				foreach (GameObject panel in new[] { inv.invCraftTable, inv.invFurnace, inv.invCauldron, inv.invAnvil, inv.invColoringBlock, inv.invChest })
 					Assert.Equal(panel.name == station || (station == "Crafting Table" && panel == inv.invCraftTable), panel.activeInHierarchy);
 				Assert.False(inv.hud.activeSelf);
@@ -169,10 +170,12 @@ public class WindowsTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			play.Do("wait 1", "press Settings", "wait 0.1", "click UI Root/Settings Window/Main/Save");
-			Assert.True(File.Exists(Path.Combine(play.DataPath, "characters", "Player.chr")));
+			play.Do("wait 1");
+			GameObject.Find("Player").GetComponent<CharacterAttributeList>().GetScaled(InvStat.Identifier.Health).value = 37;
+			play.Do("press Settings", "wait 0.1", "click UI Root/Settings Window/Main/Save");
+			Assert.Contains("\"Attribute Health Value\": \"37\"", File.ReadAllText(Path.Combine(play.DataPath, "characters", "Player.chr")));
 			Assert.False(Settings.isWindowOpen());
-			play.Do("press Settings", "wait 0.1", "click UI Root/Settings Window/Main/Exit To Menu", "wait 5");
+			Assert.DoesNotContain("no receiver", play.Do("press Settings", "wait 0.1", "click UI Root/Settings Window/Main/Exit To Menu", "wait 5"));
 			Assert.Equal("Menu", Application.loadedLevelName);
 			Assert.NotNull(GameObject.Find("UI Root/MainMenu"));
 		}

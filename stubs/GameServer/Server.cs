@@ -252,17 +252,17 @@ namespace GameServer
 			string uid;
 			if (orderId == null || !vipOrders.Remove(orderId, out uid))
 				return new { result = 0 };
-			vipSince[uid] = DateTime.Today;
+			vipSince[uid] = Now().Date;
 			return new { result = 1 };
 		}
 
 		static object VipInfo(string uid)
 		{
 			DateTime since;
-			int vipDay = uid != null && vipSince.TryGetValue(uid, out since) ? (DateTime.Today - since).Days + 1 : 0;
+			int vipDay = uid != null && vipSince.TryGetValue(uid, out since) ? (Now().Date - since).Days + 1 : 0;
 			bool vip = vipDay > 0 && vipDay <= 30;
 			// the normal calendar is the week: Monday is day 1, Sunday day 7
-			int normalDay = ((int)DateTime.Today.DayOfWeek + 6) % 7 + 1;
+			int normalDay = ((int)Now().DayOfWeek + 6) % 7 + 1;
 			List<object> normal = new List<object>();
 			for (int i = 0; i < normalAwards.Length; i++)
 				normal.Add(new { name = normalAwards[i][0], count = normalAwards[i][1], day = i / 2 + 1, today = i / 2 + 1 == normalDay });
