@@ -6,8 +6,6 @@ using UnityEngine;
 public class CameraEffect : MonoBehaviour
 {
 	public float m_EarthQuakeTime;
-	public float shakeAmount;
-	public float shakeSpeed;
 
 	public bool isEarthQuakeActive
 	{
@@ -19,8 +17,6 @@ public class CameraEffect : MonoBehaviour
 
 	public void DoEarthQuake(float amount, float speed, int seconds)
 	{
-		shakeAmount = amount;
-		shakeSpeed = speed;
 		m_EarthQuakeTime = seconds;
 	}
 

@@ -7,19 +7,17 @@ using UnityEngine;
 /// </summary>
 public class Fade : MonoBehaviour
 {
-	public Color color;
 	public float alpha;
 
-	protected static T Create<T>(string name, Color color) where T : Fade
+	protected static T Create<T>(string name) where T : Fade
 	{
 		T fade = new GameObject(name).AddComponent<T>();
-		fade.color = color;
 		return fade;
 	}
 
 	public static void DoFade(Color color, float fadeOutTime, float waitTime, float fadeInTime, GameObject prefab)
 	{
-		Fade fade = Create<Fade>("Fade", color);
+		Fade fade = Create<Fade>("Fade");
 		fade.StartCoroutine(fade.Run(fadeOutTime, waitTime, fadeInTime, prefab));
 	}
 

@@ -10,7 +10,7 @@ public class FadeDie : Fade
 
 	public static void DoFade(Color color, float time)
 	{
-		fade = Create<FadeDie>("FadeDie", color);
+		fade = Create<FadeDie>("FadeDie");
 		fade.gameObject.tag = "Fade";
 		fade.StartCoroutine(fade.FadeTo(1, time));
 	}

@@ -9,7 +9,7 @@ public class LevelLoadFade : Fade
 {
 	public static void FadeAndLoadLevel(string level, Color color, float fadeOutTime, float fadeInTime, GameObject progressBar)
 	{
-		LevelLoadFade fade = Create<LevelLoadFade>("LevelLoadFade", color);
+		LevelLoadFade fade = Create<LevelLoadFade>("LevelLoadFade");
 		DontDestroyOnLoad(fade.gameObject);
 		if (progressBar != null)
 		{

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 public class NPCStore : MonoBehaviour
 {
 	private List<InvGameItem> items;
-	private float price;
 
 	public List<InvGameItem> GetItems()
 	{
@@ -17,6 +16,5 @@ public class NPCStore : MonoBehaviour
 	public void SetItems(List<InvGameItem> items, float price)
 	{
 		this.items = items;
-		this.price = price;
 	}
 }

@@ -1,14 +1,11 @@
 /// <summary>
 /// Passes while the inventory holds count units of the item, and uses them up when the option is
-/// taken. target names who consumes them ("Player" or a pet) and is shown only.
+/// taken.
 /// </summary>
 public class QuestConsume : QuestCollect
 {
-	protected string target;
-
 	public QuestConsume(QuestXml.Consume consumeXml, Quest quest) : base(consumeXml, quest)
 	{
-		target = consumeXml.target;
 	}
 
 	public override bool Verify()

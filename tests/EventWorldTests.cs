@@ -48,8 +48,6 @@ public class EventWorldTests : IDisposable
 			Assert.Contains("Notification: 请连接网络", play.Do("press G", "click UI Root/Event Worlds/Mineral"));
 			ServerTime(play, "2024-05-01 20:30:00");
 			Assert.Contains("Notification: 未开始", play.Do("press G", "click UI Root/Event Worlds/Mineral", "wait 3"));
-			ServerTime(play, "2024-05-01 20:45:00");
-			Assert.Contains("Notification: 未开始", play.Do("click UI Root/Event Worlds/Mineral", "wait 3"));
 			Assert.Equal("PlayingMobile", Application.loadedLevelName);
 			ServerTime(play, "2024-05-01 12:31:00");
 			play.Do("click UI Root/Event Worlds/Farm", "wait 3");

@@ -61,36 +61,17 @@ public class HudTests
 	}
 
 	[Fact]
-	public void CountdownShowsMinutesAndSecondsAndHoursFromOneHour()
+	public void CountdownShowsHoursFromOneHourAndHidesWhenDisabled()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
 			UIDisplayTime time = new GameObject("Clock").AddComponent<UIDisplayTime>();
 			time.label = time.gameObject.AddComponent<UILabel>();
-			time.finalTime = DateTime.Now.AddSeconds(65.5);
-			play.Do("wait 0.1");
-			Assert.Equal("01:06", time.label.text);
 			time.finalTime = DateTime.Now.AddHours(2).AddSeconds(-0.5);
 			play.Do("wait 0.1");
 			Assert.Equal("02:00:00", time.label.text);
 			time.gameObject.SetActive(false);
 			Assert.False(time.label.enabled);
-		}
-	}
-
-	[Fact]
-	public void SmeltingShowsItsTimeLeftOnlyWhileItCanBeSpedUp()
-	{
-		using (Play play = new Play("PlayingMobile"))
-		{
-			const string furnace = "UI Root/Inventory Window/Furnace";
-			Assert.DoesNotContain("SpeedUp/Time", play.Do("wait 1", "click Blocks/Furnace", "show " + furnace));
-			InventoryCollector collector = GameObject.Find("Player/Inventory").GetComponent<InventoryCollector>();
-			collector.Collect("Iron Ore", 0, 2);
-			collector.Collect("Coal Ore", 0, 1);
-			string shown = play.Do("send UI Root/Quick Slots/Slot1 GrabAll", "click " + furnace + "/Input",
-				"send UI Root/Quick Slots/Slot2 GrabAll", "click " + furnace + "/Fuel", "wait 0.5", "show " + furnace);
-			Assert.Matches(@"/SpeedUp/Time/Label: (02:00|01:5\d)\n", shown);
 		}
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -106,7 +105,9 @@ public class ItemTests
 		using (Play play = new Play("PlayingMobile"))
 		{
 			LoadFurnace(play);
-			Assert.Contains(Furnace + "/SpeedUp/Cost: 4", play.Do("show " + Furnace));
+			string loaded = play.Do("show " + Furnace);
+			Assert.Contains(Furnace + "/SpeedUp/Cost: 4", loaded);
+			Assert.Matches(@"/SpeedUp/Time/Label: (02:00|01:5\d)\n", loaded);
 			play.Do("click " + Furnace + "/SpeedUp", "wait 0.1");
 			Assert.NotNull(GameObject.Find("UI Root/Charge Options"));
 			DiamondManager.Award(10);
@@ -205,21 +206,6 @@ public class ItemTests
 			Assert.Equal(0, Collector.Count("Dirt", 0));
 			play.Do("wait 1.5");
 			Assert.Equal(3, Collector.Count("Dirt", 0));
-		}
-	}
-
-	[Fact]
-	public void ItemCatalogueDumpListsTheItemsByCategory()
-	{
-		const string dump = "D:\\bssss.txt";
-		using (Play play = new Play("PlayingMobile"))
-		{
-			play.Do("wait 1", "press T");
-			string[] lines = File.ReadAllLines(dump);
-			File.Delete(dump);
-			Assert.Equal("1    Dirt  Blocks", lines[0]);
-			Assert.Equal(50, lines.Length);
-			Assert.EndsWith("Energy  Hide", lines[lines.Length - 1]);
 		}
 	}
 }

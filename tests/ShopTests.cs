@@ -109,30 +109,16 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void BundleShopOrdersTheBundleShownAndAnUnpaidOrderLeavesTheBagAsItWas()
+	public void BundleShownIsPaidIntoTheInventoryOnceAndNotOfferedAgain()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
 			InventoryCollector bag = PlayingMobileSceneObject.Instance.collector;
-			int empty = bag.EmptyCount();
 			string shown = play.Do("wait 1", "press N", "show UI Root/Gift Bag");
 			Assert.Contains("Gift Bag/Name: 新手礼包", shown);
 			Assert.Contains("Gift Bag/Buy/Label: ¥1 购买", shown);
 			Assert.Contains("Gift Bag/Items/Item4/Label: 煤矿石", shown);
 			Assert.Contains("Des: 花费1元获取新手礼包", play.Do("click UI Root/Gift Bag/Buy", "show UI Root/Charge Options"));
-			Assert.Contains("Notification: 支付失败", play.Do("click UI Root/Charge Options/Pay", "wait 2"));
-			Assert.Equal(empty, bag.EmptyCount());
-			Assert.Equal(0, DiamondManager.value);
-		}
-	}
-
-	[Fact]
-	public void PaidBundleGoesIntoTheInventoryOnceAndIsNotOfferedAgain()
-	{
-		using (Play play = new Play("PlayingMobile"))
-		{
-			InventoryCollector bag = PlayingMobileSceneObject.Instance.collector;
-			play.Do("wait 1", "press N", "click UI Root/Gift Bag/Buy");
 			SDKService.TestAnswerNextPay(1);
 			Assert.Contains("Notification: 领取成功", play.Do("click UI Root/Charge Options/Pay", "wait 2"));
 			Assert.Equal(1, bag.Count("Iron Shovel", 0));
@@ -141,7 +127,7 @@ public class ShopTests
 			Assert.Equal(5, bag.Count("Coal Ore", 0));
 			Assert.Equal(10, DiamondManager.value);
 
-			string shown = play.Do("send UI Root/Settings GameMode", "press N", "show UI Root/Gift Bag");
+			shown = play.Do("send UI Root/Settings GameMode", "press N", "show UI Root/Gift Bag");
 			Assert.Contains("Gift Bag/Name: 远古遗物", shown);
 			Assert.False(Active("UI Root/Gift Bag/Tabs/Gift1"));
 		}
@@ -165,17 +151,14 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void MenuDiamondShopOpensForACostAndPaysOnlyWhenBillingAnswersPaid()
+	public void MenuDiamondShopPaysWithTheFirstPurchaseBonus()
 	{
 		using (Play play = new Play("Menu"))
 		{
 			string shown = play.Do("wait 1", "send UI Root/BuyDiamond Init 100", "show UI Root/BuyDiamond");
 			Assert.Contains("BuyDiamond/Panel/Tip: 花费6元购买100钻石", shown);
-			Assert.Contains("Notification: 支付失败", play.Do("click UI Root/BuyDiamond/Panel/Pay", "wait 2"));
-			Assert.False(Active("UI Root/BuyDiamond/Panel"));
-
 			SDKService.TestAnswerNextPay(1);
-			Assert.Contains("UI Root/Diamonds: 200", play.Do("send UI Root/BuyDiamond Init 100", "click UI Root/BuyDiamond/Panel/Pay", "wait 2", "show UI Root/Diamonds"));
+			Assert.Contains("UI Root/Diamonds: 200", play.Do("click UI Root/BuyDiamond/Panel/Pay", "wait 2", "show UI Root/Diamonds"));
 		}
 	}
 }

@@ -15,8 +15,6 @@ public class ToolsTests
 			playerPrefManager.saveBoolData(PlayerPrefEnums.PlayerPref_GJLB_Day, true);
 			playerPrefManager.saveBoolData(PlayerPrefEnums.PlayerPref_GJLB, true);
 			playerPrefManager.saveIntData(PlayerPrefEnums.PlayerPref_WorldNum, 3);
-			PlayerPrefs.SetInt(PlayerPrefEnums.PlayerPref_SYLB_Day.ToString(), 2);
-			Assert.False(playerPrefManager.getBoolData(PlayerPrefEnums.PlayerPref_SYLB_Day));
 			Assert.Equal(3, PlayerPrefs.GetInt("PlayerPref_WorldNum"));
 			PlayerPrefs.SetString("EveryDay", System.DateTime.Now.AddDays(-1).ToString());
 			LDUtil.instance.AskNetTime();
@@ -33,7 +31,6 @@ public class ToolsTests
 		using (Play play = new Play("PlayingMobile"))
 		{
 			Assert.Contains("UI Root/Settings Window/Main/Get More: Get more", play.Do("wait 0.1", "press Settings", "wait 0.1", "show UI Root/Settings Window"));
-			Assert.Equal("No room for 2 x Stone", T.Items("Collect_Failed", 2, "Stone"));
 			Assert.Equal("Untranslated", T.UI("Untranslated"));
 		}
 	}

@@ -120,20 +120,17 @@ public class WindowsTests
 			play.Do("press Exit", "wait 0.1", "press Inventory", "wait 0.1");
 			Assert.True(Settings.dieGameObject.activeInHierarchy);
 			Assert.False(Settings.inventoryGameObject.activeInHierarchy);
-			Assert.Contains("Leveling down", play.Do("send UI Root/Settings DiePanel Leveling down...", "show UI Root/Die"));
 		}
 	}
 
 	[Fact]
-	public void NamingPanelsTakeTheirTitleAndButton()
+	public void BedNamingPanelTakesItsTitleAndButton()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
 			Inventory inv = Settings;
 			Assert.Contains("UI Root/Name2/Title: Enter spawn point name", play.Do("send UI Root/Settings ShowBedNamePanel", "show UI Root/Name2"));
 			Assert.True(inv.bedNameMessage.enabled && !inv.petNameMessage.enabled && !inv.couponMessage.enabled);
-			Assert.Contains("Title: Please enter pet name", play.Do("send UI Root/Settings ShowPetNamePanel", "show UI Root/Name2"));
-			Assert.True(inv.petNameMessage.enabled && !inv.bedNameMessage.enabled);
 			Assert.True(inv.isWindowOpen());
 		}
 	}

@@ -21,8 +21,6 @@ namespace Blocksters.Terrain.chunk
 	{
 		Block this[Vector3i pos] { get; set; }
 		Block this[int x, int y, int z] { get; set; }
-		WorldMode Mode { get; }
-		int ChunkCount { get; }
 	}
 
 	public class Chunk

@@ -3,6 +3,6 @@ namespace AnimationOrTween
 {
 	public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse }
 	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-	public enum EnableCondition { DoNothing, EnableThenPlay, DoNotEnable }
+	public enum EnableCondition { DoNothing, EnableThenPlay }
 	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
 }

@@ -6,17 +6,11 @@ public class UICamera : MonoBehaviour
 {
 	public class MouseOrTouch
 	{
-		public Vector2 pos;
-		public Vector2 delta;
-		public Vector2 totalDelta;
-		public GameObject current;
-		public GameObject pressed;
 	}
 
 	public static MouseOrTouch currentTouch;
 	public static int currentTouchID = -1;
 	public static Camera currentCamera;
-	public static GameObject hoveredObject;
 
 	static GameObject mSelected;
 	static readonly Dictionary<int, MouseOrTouch> mTouches = new Dictionary<int, MouseOrTouch>();
@@ -46,8 +40,6 @@ public class UICamera : MonoBehaviour
 	{
 		MouseOrTouch touch;
 		if (!mTouches.TryGetValue(touchID, out touch)) mTouches[touchID] = touch = new MouseOrTouch();
-		touch.current = touch.pressed = go;
-		touch.delta = touch.totalDelta = Vector2.zero;
 		currentTouchID = touchID;
 		currentTouch = touch;
 		selectedObject = go;

@@ -5,8 +5,6 @@ public class UICheckbox : MonoBehaviour
 {
 	public delegate void OnStateChange(bool state);
 
-	public static UICheckbox current;
-
 	public UISprite checkSprite;
 	public bool startsChecked = true;
 	public Transform radioButtonRoot;
@@ -54,10 +52,8 @@ public class UICheckbox : MonoBehaviour
 		}
 		mChecked = state;
 		if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
-		current = this;
 		if (onStateChange != null) onStateChange(state);
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			eventReceiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
-		current = null;
 	}
 }

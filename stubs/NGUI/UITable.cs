@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UITable : MonoBehaviour
 {
-	public enum Direction { Down, Up }
+	public enum Direction { Down }
 
 	public int columns = 0;
 	public Direction direction = Direction.Down;

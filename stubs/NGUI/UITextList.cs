@@ -17,12 +17,6 @@ public class UITextList : MonoBehaviour
 		while (mLines.Count > maxEntries && mLines.Count > 0) mLines.RemoveAt(0);
 	}
 
-	public void Clear()
-	{
-		mLines.Clear();
-		mScroll = 0f;
-	}
-
 	/// <summary>Scrolls back through the lines; only the offset is kept.</summary>
 	public void OnScroll(float val)
 	{

@@ -20,7 +20,6 @@ public abstract class UITweener : MonoBehaviour
 	float mDirection = 1f;
 	float mDelayLeft = -1f;
 
-	public float tweenFactor { get { return mFactor; } }
 
 	/// <summary>Forward or Reverse, the way the tween is heading.</summary>
 	public AnimationOrTween.Direction direction

@@ -3,13 +3,7 @@ namespace Unibill
 {
 	public class PurchasableItem
 	{
-		public string Id { get; private set; }
-		public string localizedPriceString { get; private set; }
-
-		public PurchasableItem(string id, string localizedPriceString)
-		{
-			Id = id;
-			this.localizedPriceString = localizedPriceString;
-		}
+		public string Id { get; }
+		public string localizedPriceString { get; }
 	}
 }

@@ -3,11 +3,5 @@ namespace Unibill
 {
 	public class PurchaseEvent
 	{
-		public PurchasableItem PurchasedItem { get; private set; }
-
-		public PurchaseEvent(PurchasableItem item)
-		{
-			PurchasedItem = item;
-		}
 	}
 }

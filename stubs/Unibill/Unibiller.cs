@@ -1,4 +1,4 @@
-// Stand-in for the Unibill billing library: no store is reachable, so a purchase never completes unless a test calls TestCompletePurchase; the local currency balances are kept in PlayerPrefs.
+// Stand-in for the Unibill billing library: no store is reachable, so a purchase never completes; the local currency balances are kept in PlayerPrefs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,16 +39,6 @@ public static class Unibiller
 	public static void initiatePurchase(string id, string developerPayload)
 	{
 		Debug.Log("Unibill: purchase of " + id + " not completed (no store)");
-	}
-
-	/// <summary>
-	/// Test-only: completes a purchase of a catalogue item as a store would.
-	/// </summary>
-	public static void TestCompletePurchase(string id)
-	{
-		PurchasableItem item = GetPurchasableItemById(id);
-		if (item != null && onPurchaseCompleteEvent != null)
-			onPurchaseCompleteEvent(new PurchaseEvent(item));
 	}
 
 	static string Key(string currency)

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public bool prefab;
 		public int layer { get; set; }
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return activeSelfValue; } }
 
@@ -76,7 +75,6 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
@@ -94,14 +92,6 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.GetComponent(typeof(T)) != null)
-					return t.GetComponent<T>();
-			return default(T);
-		}
 
 		// This object and its descendants, depth first (inactive ones only when asked).
 		internal List<GameObject> Tree(bool includeInactive)
@@ -130,14 +120,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Deliver(Tree(false), methodName, parameter, options); }
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			List<GameObject> chain = new List<GameObject>();
-			for (Transform t = transform; t != null; t = t.parent)
-				chain.Add(t.gameObject);
-			Deliver(chain, methodName, value, options);
-		}
 
 		// Messages reach every MonoBehaviour (enabled or not) of active objects only.
 		static void Deliver(IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)

@@ -10,27 +10,12 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the button or KeyCode name is down during the next frame and up the frame after.</summary>
 		public static void Press(string name) { pressed.Add(name); }
 
-		/// <summary>Stand-in only: typed text, set by the host.</summary>
-		public static string text { get; set; } = "";
-
 		public static bool GetButton(string buttonName) { return down.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return up.Contains(buttonName); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key.ToString()); }
-		public static bool GetKey(string name) { return down.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
-		public static bool GetKeyDown(string name) { return down.Contains(name); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key.ToString()); }
-		public static bool GetKeyUp(string name) { return up.Contains(name); }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 		public static float GetAxis(string axisName) { return 0f; }
-		public static bool anyKey { get { return down.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static Vector3 acceleration { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
 
 		internal static void NextFrame()
 		{
@@ -46,7 +31,6 @@ namespace UnityEngine
 			pressed.Clear();
 			down.Clear();
 			up.Clear();
-			text = "";
 		}
 	}
 }

@@ -48,8 +48,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { Coroutine.Stop(c => c.owner == this && c.method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(c => c.owner == this && c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Coroutine.Stop(c => c == routine); }
 		public void StopAllCoroutines() { Coroutine.Stop(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
@@ -60,9 +58,6 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke() { invocations.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return invocations.Any(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return invocations.Any(i => i.owner == this && i.method == methodName); }
 
 		// Runs the Invoke timers that are due (once a frame each).
 		internal static void RunInvokes()

@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public static implicit operator bool(Object o) { return !Dead(o); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 

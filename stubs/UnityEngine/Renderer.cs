@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		Material m;
 
-		public bool enabled = true;
 
 		public Material material
 		{

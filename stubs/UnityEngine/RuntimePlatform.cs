@@ -9,7 +9,6 @@ namespace UnityEngine
 		OSXWebPlayer,
 		WindowsWebPlayer,
 		WindowsEditor,
-		IPhonePlayer,
 		Android,
 		LinuxPlayer,
 		FlashPlayer,

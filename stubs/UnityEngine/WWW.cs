@@ -28,11 +28,8 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 		public bool isDone { get { request.Wait(); return true; } }
-		public float progress { get { request.Wait(); return 1f; } }
 		public string error { get { request.Wait(); return failure; } }
-		public byte[] bytes { get { request.Wait(); return body; } }
 		public string text { get { request.Wait(); return Encoding.UTF8.GetString(body); } }
-		public Dictionary<string, string> responseHeaders { get { request.Wait(); return headersReceived; } }
 
 		public void Dispose() { }
 

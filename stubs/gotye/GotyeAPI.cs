@@ -23,7 +23,6 @@ namespace gotye
 			{
 				GotyeRoom room = new GotyeRoom(Id);
 				room.Name = Name;
-				room.Capacity = Capacity;
 				return room;
 			}
 		}

@@ -62,8 +62,6 @@ namespace gotye
 
 	public class GotyeRoom : GotyeChatTarget
 	{
-		public int Capacity;
-
 		public GotyeRoom(long id)
 		{
 			Id = id;
