@@ -116,6 +116,21 @@ public static partial class Scenes
 		scene.Add<BehaviourController>("NPCs/Guide").targetTag = "NPC";
 		manager.storeInv = scene.Add<StoreInventory>("NPCs/Merchant");
 		manager.storeInv.storeItems = new System.Collections.Generic.List<InvDatabase.GameItem> {
-			new InvDatabase.GameItem { name = "Bread", count = 1 }, new InvDatabase.GameItem { name = "Stick", count = 4 } };
+			new InvDatabase.GameItem { name = "Bread", count = 2 }, new InvDatabase.GameItem { name = "Stick", count = 4 } };
+		manager.storeInv.size = 4;
+
+		// The store window shows the store's slots, each with the good's icon and count.
+		if (settings.storeNPC == null)
+			settings.storeNPC = scene.Hide("UI Root/Store NPC");
+		string goods = Commands.PathOf(settings.storeNPC.transform) + "/Goods";
+		scene.Add<UIItemStorage>(goods).storage = manager.storeInv;
+		for (int i = 0; i < manager.storeInv.size; i++)
+		{
+			UIItemSlot slot = scene.Add<UIItemSlot>(goods + "/Slot" + (i + 1));
+			slot.storage = manager.storeInv;
+			slot.slot = i;
+			slot.icon = scene.Add<UISprite>(goods + "/Slot" + (i + 1) + "/Icon");
+			slot.label = scene.Add<UILabel>(goods + "/Slot" + (i + 1) + "/Count");
+		}
 	}
 }

@@ -2,12 +2,20 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The goods an NPC store can offer, and the ones it shows now.
+/// An NPC store's storage: the goods it can offer, and the ones it shows now in its slots, which
+/// the store window's UIItemStorage shows. Nothing is saved; each visit sets the goods again.
 /// </summary>
-public class StoreInventory : MonoBehaviour
+public class StoreInventory : ItemStorage
 {
 	public List<InvDatabase.GameItem> storeItems;
-	public List<InvGameItem> shown = new List<InvGameItem>();
+
+	protected override void Load()
+	{
+	}
+
+	protected override void ItemChanged(ItemSlot slot)
+	{
+	}
 
 	/// <summary>
 	/// count goods in a random order, each at most once.
@@ -27,8 +35,12 @@ public class StoreInventory : MonoBehaviour
 		return items;
 	}
 
+	/// <summary>
+	/// The goods fill the slots in order; the slots after them are emptied.
+	/// </summary>
 	public void SetStoreItems(List<InvGameItem> items)
 	{
-		shown = items;
+		for (int i = 0; i < slots.Length; i++)
+			slots[i].item = i < items.Count ? items[i] : null;
 	}
 }

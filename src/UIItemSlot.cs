@@ -55,7 +55,7 @@ public class UIItemSlot : MonoBehaviour
 	protected virtual InvGameItem Replace(InvGameItem item)
 	{
 		ItemSlot cell = Cell;
-		if (cell == null || cell.Locked)
+		if (cell == null || cell.Locked || storage is StoreInventory)
 			return item;
 		InvGameItem here = cell.item;
 		if (item != null && here != null && here != item && here.baseItem == item.baseItem && here.data == item.data)
@@ -103,7 +103,8 @@ public class UIItemSlot : MonoBehaviour
 	void Pick(int count)
 	{
 		InvGameItem item = observedItem;
-		if (item == null || mDraggedItem != null || count <= 0)
+		// A store's goods are shown, not taken: nothing in the game sells them.
+		if (item == null || mDraggedItem != null || count <= 0 || storage is StoreInventory)
 			return;
 		longHoldEnabled = false;
 		if (count >= item.count)

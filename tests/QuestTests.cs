@@ -185,13 +185,20 @@ public class QuestTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			// Its other option opens the merchant's store, whose goods are rolled once.
+			// Its other option opens the merchant's store window, which shows the goods (2 Bread, 4 Sticks)
+			// in its slots; they are rolled once, so the next visit shows them in the same order.
 			string shown = play.Do("wait 1", "click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option2", "wait 0.5", "show UI Root/Store NPC");
 			Assert.Contains("Title: Store", shown);
-			var goods = QuestManager.instance.storeInv.shown;
-			Assert.Equal(2, goods.Count);
-			play.Do("press Exit", "wait 0.2", "click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option2", "wait 0.5", "press Exit", "wait 0.2");
-			Assert.Same(goods, QuestManager.instance.storeInv.shown);
+			string goods = "";
+			for (int i = 1; i <= 3; i++)
+			{
+				UISprite icon = GameObject.Find("UI Root/Store NPC/Goods/Slot" + i + "/Icon").GetComponent<UISprite>();
+				goods += icon.enabled ? icon.spriteName + " " : "";
+			}
+			Assert.True(goods == "Bread Stick " || goods == "Stick Bread ", goods);
+			Assert.Contains("Goods/Slot" + (goods.StartsWith("Bread") ? 1 : 2) + "/Count: 2", shown);
+			string again = play.Do("press Exit", "wait 0.2", "click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option2", "wait 0.5", "show UI Root/Store NPC", "press Exit", "wait 0.2");
+			Assert.Contains(shown.Substring(shown.IndexOf("UI Root/Store NPC/Goods")), again);
 
 			shown = play.Do("click NPCs/Merchant", "wait 0.2", "click " + Window + "/Option1", "wait 1", "click NPCs/Merchant", "wait 0.2", "show " + Window);
 			Assert.Contains("Dialog: You have no bread! Come back with 2 Bread.", shown);
