@@ -19,7 +19,10 @@ public class SceneBuilder
 
 	public static Type TypeOf(string name)
 	{
-		return game.GetType(name);
+		Type type = game.GetType(name);
+		if (type == null)
+			throw new ArgumentException("no component type " + name);
+		return type;
 	}
 
 	/// <summary>The object at a path from its scene root, created along the way.</summary>
@@ -35,14 +38,14 @@ public class SceneBuilder
 		return parent;
 	}
 
-	/// <summary>Adds the game's components, by name, to the object at the path; names not in the build yet are skipped.</summary>
+	/// <summary>Adds the game's components, by name, to the object at the path.</summary>
 	public GameObject Add(string path, params string[] components)
 	{
 		GameObject go = Object(path);
 		foreach (string name in components)
 		{
 			Type type = TypeOf(name);
-			if (type != null && go.GetComponent(type) == null)
+			if (go.GetComponent(type) == null)
 				go.AddComponent(type);
 		}
 		return go;
@@ -78,13 +81,6 @@ public class SceneBuilder
 		GameObject go = Object(path);
 		hidden.Add(go);
 		return go;
-	}
-
-	/// <summary>The component of that name on the object at the path, when it is in the build.</summary>
-	public Component Get(string path, string component)
-	{
-		Type type = TypeOf(component);
-		return type == null ? null : Object(path).GetComponent(type);
 	}
 
 	/// <summary>Fills the fields that the scene assigns, then activates the scene.</summary>

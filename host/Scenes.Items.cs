@@ -115,7 +115,7 @@ public static partial class Scenes
 		display.purchaseButton = scene.Add<UIAutoButtonKey>("RecipeTemplate/Purchase");
 		book.lockedTemplate = scene.Prefab("LockedRecipeTemplate");
 		scene.Add("LockedRecipeTemplate", "DisplayLockedRecipe", "UIAutoButtonKey");
-		((DisplayLockedRecipe)scene.Get("LockedRecipeTemplate", "DisplayLockedRecipe")).nameLabel = scene.Add<UILabel>("LockedRecipeTemplate/Name");
+		scene.Object("LockedRecipeTemplate").GetComponent<DisplayLockedRecipe>().nameLabel = scene.Add<UILabel>("LockedRecipeTemplate/Name");
 
 		// Mining may drop a diamond, iron ore or coal where the block was.
 		ItemDropLoot mine = scene.Add<ItemDropLoot>("DiamondMineDrop");

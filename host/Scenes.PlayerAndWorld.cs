@@ -76,7 +76,6 @@ public static partial class Scenes
 
 		// The view: the first-person hand with the dig animation, the player's model for third
 		// person, the third-person camera pulled back from the main camera.
-		scene.Add<Camera>("Main Camera");
 		GameObject model = scene.Hide("Player/Player");
 		scene.Add<Animator>("Player/Player");
 		scene.Add<LDThirdTime>("Player/Player");

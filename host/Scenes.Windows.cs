@@ -11,7 +11,6 @@ public static partial class Scenes
 		scene.Add("Player", "PlayerHealth", "CharacterMotor");
 
 		// The cameras and the HUD.
-		scene.Add<Camera>("Main Camera");
 		inv.guiCamera = scene.Add<Camera>("UI Root/Camera");
 		inv.guiCameraScript = scene.Add<UICamera>("UI Root/Camera");
 		inv.hud = scene.Object("HUD");

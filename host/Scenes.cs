@@ -40,7 +40,8 @@ public static partial class Scenes
 	static void PlayingCore(SceneBuilder scene)
 	{
 		scene.Tag("Main Camera", "MainCamera");
-		scene.Add("Main Camera", "Camera", "CameraEffect");
+		scene.Add<Camera>("Main Camera");
+		scene.Add("Main Camera", "CameraEffect");
 		scene.Tag("Terrain", "Terrain");
 		scene.Add("Terrain", "TerrainLoader", "MasterDatabase");
 		scene.Tag("Player", "Player");
