@@ -183,6 +183,7 @@ public static partial class Scenes
 		scene.Add<Coord>("HUD/Coord").target = scene.Object("Player").transform;
 
 		// Shown without a game pad, and with one.
+		scene.Add<ControllerCheck>("HUD");
 		scene.Add<ifMOGA>("HUD/Touch Controls");
 		scene.Add<UILabel>("HUD/Touch Controls/Label").text = "Touch controls";
 		scene.Add<ifNoMOGA>("HUD/Pad Hints");

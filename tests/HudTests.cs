@@ -84,7 +84,7 @@ public class HudTests
 			Assert.Contains("HUD/Touch Controls/Label: Touch controls", shown);
 			Assert.DoesNotContain("Pad buttons", shown);
 		}
-		ControllerCheck.hasController = true;
+		Input.joysticks.Add("Pad");
 		try
 		{
 			using (Play play = new Play("PlayingMobile"))
@@ -96,7 +96,7 @@ public class HudTests
 		}
 		finally
 		{
-			ControllerCheck.hasController = false;
+			Input.joysticks.Clear();
 		}
 	}
 }

@@ -10,6 +10,10 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the button or KeyCode name is down during the next frame and up the frame after.</summary>
 		public static void Press(string name) { pressed.Add(name); }
 
+		/// <summary>Stand-in only: the names of the connected game pads (none unless a test adds one).</summary>
+		public static readonly List<string> joysticks = new List<string>();
+		public static string[] GetJoystickNames() { return joysticks.ToArray(); }
+
 		public static bool GetButton(string buttonName) { return down.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return up.Contains(buttonName); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key.ToString()); }
