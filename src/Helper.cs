@@ -1,13 +1,36 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Blocksters.MathLib;
 
 /// <summary>
-/// Small shared helpers: enum and colour parsing, clearing a hierarchy, block coordinates.
+/// Small shared helpers: the data tables, enum and colour parsing, clearing a hierarchy, block coordinates.
 /// </summary>
 public class Helper
 {
+	/// <summary>
+	/// The rows of a comma-separated table in Resources, blank and "#" lines left out; none when
+	/// the table is missing.
+	/// </summary>
+	public static List<string[]> ReadTable(string name)
+	{
+		List<string[]> rows = new List<string[]>();
+		TextAsset table = Resources.Load(name) as TextAsset;
+		if (table == null)
+		{
+			Debug.LogError("Table Resources/" + name + " is missing");
+			return rows;
+		}
+		foreach (string line in table.text.Split('\n'))
+		{
+			string row = line.Trim();
+			if (row.Length > 0 && !row.StartsWith("#"))
+				rows.Add(row.Split(','));
+		}
+		return rows;
+	}
+
 	/// <summary>
 	/// Case-insensitive; an unknown name throws.
 	/// </summary>

@@ -44,18 +44,8 @@ public class InvDatabase : MonoBehaviour
 	{
 		mItems = new List<InvBaseItem>();
 		mByName = new Dictionary<string, InvBaseItem>();
-		TextAsset table = Resources.Load("Items") as TextAsset;
-		if (table == null)
+		foreach (string[] f in Helper.ReadTable("Items"))
 		{
-			Debug.LogError("Item table Resources/Items is missing");
-			return;
-		}
-		foreach (string line in table.text.Split('\n'))
-		{
-			string row = line.Trim();
-			if (row.Length == 0 || row.StartsWith("#"))
-				continue;
-			string[] f = row.Split(',');
 			InvBaseItem item = new InvBaseItem();
 			item.id = int.Parse(f[0]);
 			item.name = f[1].Trim();

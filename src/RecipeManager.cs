@@ -43,18 +43,8 @@ public class RecipeManager : MonoBehaviour
 	static void Load()
 	{
 		all = new Dictionary<Category, List<Recipe>>();
-		TextAsset table = Resources.Load("Recipes") as TextAsset;
-		if (table == null)
+		foreach (string[] f in Helper.ReadTable("Recipes"))
 		{
-			Debug.LogError("Recipe table Resources/Recipes is missing");
-			return;
-		}
-		foreach (string line in table.text.Split('\n'))
-		{
-			string row = line.Trim();
-			if (row.Length == 0 || row.StartsWith("#"))
-				continue;
-			string[] f = row.Split(',');
 			string[] rows = f[6].Split('/');
 			int width = 0;
 			foreach (string r in rows)
