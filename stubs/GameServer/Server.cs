@@ -1,4 +1,4 @@
-// Stand-in for the game's own server, the gift-code service and the coupon service: an HTTP listener on 127.0.0.1 that keeps its state in memory.
+// Stand-in for the game's own server, the gift-code service and the coupon service: an HTTP listener on 127.0.0.1 that keeps its state in memory, the used gift codes and coupons in a file.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -61,6 +61,7 @@ namespace GameServer
 		static readonly HashSet<string> usedGiftCodes = new HashSet<string>();
 		static readonly HashSet<string> claimedBatches = new HashSet<string>();
 		static readonly HashSet<string> usedCoupons = new HashSet<string>();
+		static string recordsFile;
 		static readonly Dictionary<string, string> vipOrders = new Dictionary<string, string>();
 		static readonly Dictionary<string, DateTime> vipSince = new Dictionary<string, DateTime>();
 		static readonly Dictionary<string, string> nickNames = new Dictionary<string, string>();
@@ -72,7 +73,7 @@ namespace GameServer
 		public static readonly List<Dictionary<string, string>> ActionLog = new List<Dictionary<string, string>>();
 
 		/// <summary>
-		/// Starts with fresh state on the given port (0: a free one) and returns the base URL, e.g. http://127.0.0.1:5123.
+		/// Starts with fresh state (the records read again from their file) on the given port (0: a free one) and returns the base URL, e.g. http://127.0.0.1:5123.
 		/// </summary>
 		public static string Start(int port = 0)
 		{
@@ -86,9 +87,7 @@ namespace GameServer
 			}
 			lock (gate)
 			{
-				usedGiftCodes.Clear();
-				claimedBatches.Clear();
-				usedCoupons.Clear();
+				recordsFile = null;
 				vipOrders.Clear();
 				vipSince.Clear();
 				nickNames.Clear();
@@ -205,9 +204,30 @@ namespace GameServer
 			return form;
 		}
 
+		/// <summary>Used gift codes, batches claimed per role and used coupons are kept in game-server.json in the folder GAME_SERVER_DATA (default the game's data folder), read when that folder changes.</summary>
+		static void LoadRecords()
+		{
+			string folder = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
+			if (string.IsNullOrEmpty(folder)) folder = UnityEngine.Application.persistentDataPath;
+			string file = Path.Combine(Directory.CreateDirectory(folder).FullName, "game-server.json");
+			if (file == recordsFile) return;
+			recordsFile = file;
+			usedGiftCodes.Clear();
+			claimedBatches.Clear();
+			usedCoupons.Clear();
+			if (!File.Exists(file)) return;
+			var saved = JsonConvert.DeserializeAnonymousType(File.ReadAllText(file), new { usedGiftCodes, claimedBatches, usedCoupons });
+			usedGiftCodes.UnionWith(saved.usedGiftCodes);
+			claimedBatches.UnionWith(saved.claimedBatches);
+			usedCoupons.UnionWith(saved.usedCoupons);
+		}
+
+		static void SaveRecords() { File.WriteAllText(recordsFile, JsonConvert.SerializeObject(new { usedGiftCodes, claimedBatches, usedCoupons })); }
+
 		static object GiftCode(NameValueCollection q)
 		{
 			string role = q["RoleId"], code = q["GiftCode"] ?? string.Empty;
+			LoadRecords();
 			string data = GameKey + q["GameId"] + role + q["ServerId"] + q["ChannelId"] + code + q["Time"];
 			string sign = Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(data)));
 			if (q["GameId"] != "0" || q["Sign"] != sign)
@@ -224,6 +244,7 @@ namespace GameServer
 			if (!claimedBatches.Add(role + "/" + entry[1]))
 				return new { Code = 7 };
 			usedGiftCodes.Add(entry[0]);
+			SaveRecords();
 			List<object> awards = new List<object>();
 			for (int i = 3; i < entry.Length; i++)
 				awards.Add(new { Award = entry[i] });
@@ -233,9 +254,13 @@ namespace GameServer
 		static object Coupon(string code)
 		{
 			int amount;
+			LoadRecords();
 			if (!coupons.TryGetValue(code, out amount))
 				return null;
-			return new { amount = usedCoupons.Add(code) ? amount : 0 };
+			if (!usedCoupons.Add(code))
+				return new { amount = 0 };
+			SaveRecords();
+			return new { amount = amount };
 		}
 
 		static object VipOrder(string uid)

@@ -1,5 +1,7 @@
-// Replacement for the gotye chat SDK's GotyeAPI: one in-process chat service shared by every client in the process.
+// Replacement for the gotye chat SDK's GotyeAPI: one in-process chat service shared by every client in the process; its users and friends are kept in a file.
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 
 namespace gotye
 {
@@ -34,6 +36,7 @@ namespace gotye
 		static long lastMessageId;
 		static GotyeAPI instance;
 		static GotyeAPI dispatching;
+		static string usersFile;
 
 		public GotyeDelegateImp delegateImpl = new GotyeDelegateImp();
 		readonly List<KeyValuePair<GotyeEventCode, WorkerUserState>> queue = new List<KeyValuePair<GotyeEventCode, WorkerUserState>>();
@@ -76,6 +79,24 @@ namespace gotye
 			rooms = NewRooms();
 			instance = null;
 		}
+
+		/// <summary>Users (nicknames) and friends are kept in gotye.json in the folder GOTYE_DATA (default the game's data folder), read when that folder changes.</summary>
+		static void LoadUsers()
+		{
+			string folder = System.Environment.GetEnvironmentVariable("GOTYE_DATA");
+			if (string.IsNullOrEmpty(folder)) folder = UnityEngine.Application.persistentDataPath;
+			string file = Path.Combine(Directory.CreateDirectory(folder).FullName, "gotye.json");
+			if (file == usersFile) return;
+			usersFile = file;
+			users.Clear();
+			friends.Clear();
+			if (!File.Exists(file)) return;
+			var saved = JsonConvert.DeserializeAnonymousType(File.ReadAllText(file), new { users, friends });
+			foreach (KeyValuePair<string, GotyeUser> u in saved.users) users[u.Key] = u.Value;
+			foreach (KeyValuePair<string, List<string>> f in saved.friends) friends[f.Key] = f.Value;
+		}
+
+		static void SaveUsers() { File.WriteAllText(usersFile, JsonConvert.SerializeObject(new { users, friends })); }
 
 		static ServiceRoom FindRoom(long id) { return rooms.Find(r => r.Id == id); }
 
@@ -129,12 +150,14 @@ namespace gotye
 				return GotyeStatusCode.CodeInvalidArgument;
 			}
 			LeaveService();
+			LoadUsers();
 			GotyeUser record;
 			if (!users.TryGetValue(name, out record))
 			{
 				record = new GotyeUser(name);
 				record.NickName = name;
 				users[name] = record;
+				SaveUsers();
 			}
 			loginUser = record.Copy();
 			state = 1;
@@ -263,6 +286,7 @@ namespace gotye
 				loginUser.NickName = record.NickName;
 				loginUser.Icon.Path = record.Icon.Path;
 				user = record.Copy();
+				SaveUsers();
 			}
 			Post(GotyeEventCode.ModifyUserInfo, code, user);
 			return code;
@@ -282,6 +306,7 @@ namespace gotye
 				if (!friends.TryGetValue(loginUser.Name, out mine)) friends[loginUser.Name] = mine = new List<string>();
 				if (!mine.Contains(user.Name)) mine.Add(user.Name);
 				user = users[user.Name].Copy();
+				SaveUsers();
 			}
 			Post(GotyeEventCode.AddFriend, code, user);
 			return code;
