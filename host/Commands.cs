@@ -22,9 +22,11 @@ public class Commands
 		if (words.Length == 0)
 			return true;
 		string rest = words.Length > 1 ? words[1].Trim() : "";
+		Engine.StartPending();
 		switch (words[0])
 		{
 			case "quit":
+				Engine.Quit();
 				return false;
 			case "wait":
 				Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));

@@ -23,6 +23,8 @@ public static class Program
 			if (!commands.Run(line))
 				break;
 		}
+		if (line == null)
+			commands.Run("quit");
 		GameServer.Server.Stop();
 		return 0;
 	}

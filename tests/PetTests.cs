@@ -1,3 +1,4 @@
+using System.IO;
 using Blocksters.MathLib;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,8 @@ public class PetTests
 			Assert.Contains("Mobs/Dragon/Name: Dragon", play.Do("show Mobs/Dragon"));
 			play.Do("click Mobs/Dragon", "text UI Root/Name2/Input/Label Rex", "click UI Root/Name2/OK");
 			Assert.Contains("Mobs/Dragon/Name: Rex", play.Do("show Mobs/Dragon"));
+			play.Do("quit");
+			Assert.Contains("\"Dragon_Name\": \"Rex\"", File.ReadAllText(CharPrefs.GetCharPath("Player")));
 			Engine.LoadScene("PlayingMobile");
 			Assert.Contains("Mobs/Dragon/Name: Rex", play.Do("wait 0.1", "show Mobs/Dragon"));
 		}

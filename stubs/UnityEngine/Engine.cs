@@ -17,10 +17,9 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		internal static string pendingLevel;
 
-		/// <summary>Destroys everything (no messages), sets the clock to 0 and clears Input; registered scenes stay.</summary>
+		/// <summary>Destroys everything with its OnDisable and OnDestroy, sets the clock to 0 and clears Input; registered scenes stay.</summary>
 		public static void Reset()
 		{
-			// As when the program quits: every object is destroyed with its OnDisable and OnDestroy.
 			foreach (GameObject root in Roots())
 				DestroyNow(root);
 			foreach (GameObject go in objects)
@@ -40,6 +39,13 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = 0;
+		}
+
+		/// <summary>The application's quit: OnApplicationQuit, then every object disabled and destroyed (Reset).</summary>
+		public static void Quit()
+		{
+			Message("OnApplicationQuit");
+			Reset();
 		}
 
 		public static void RegisterScene(string name, Action build)
@@ -70,12 +76,7 @@ namespace UnityEngine
 		{
 			Time.Advance(dt);
 			Input.NextFrame();
-			foreach (MonoBehaviour b in Behaviours())
-				if (!b.destroyed && b.enabledState && !b.started)
-				{
-					b.started = true;
-					Call(b, "Start");
-				}
+			StartPending();
 			Message("FixedUpdate");
 			Message("Update");
 			Coroutine.Run(false);
@@ -93,6 +94,17 @@ namespace UnityEngine
 				pendingLevel = null;
 				LoadScene(level);
 			}
+		}
+
+		/// <summary>Start on the enabled scripts of active objects that have not started yet (as before a frame's input).</summary>
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour b in Behaviours())
+				if (!b.destroyed && b.enabledState && !b.started)
+				{
+					b.started = true;
+					Call(b, "Start");
+				}
 		}
 
 		/// <summary>Runs frames until the (unscaled) simulated clock has advanced by that many seconds.</summary>
