@@ -49,7 +49,13 @@ public static partial class Scenes
 			inv.quickSlotModifier.transform.localScale = new Vector3(200, 1, 1);
 		}
 		inv.quickSlotStorage = quick;
-		scene.Add<HUDQuickAccess>("HUD/QuickAccess");
+		// The pad's quick-access hints show with the pad hints (a pad connected, in game mode).
+		HUDQuickAccess access = scene.Add<HUDQuickAccess>("HUD/Pad Hints");
+		access.imageA = ItemsHint(scene, "A");
+		access.imageB = ItemsHint(scene, "B");
+		access.imageX = ItemsHint(scene, "X");
+		access.imageY = ItemsHint(scene, "Y");
+		access.imageSelect = ItemsHint(scene, "Select");
 
 		// The backpack on the inventory page: the first row open, three rows to buy.
 		GameObject page = ItemsPart(scene, ref inv.invInventory, "invInventory");
@@ -121,6 +127,12 @@ public static partial class Scenes
 		ItemDropLoot mine = scene.Add<ItemDropLoot>("DiamondMineDrop");
 		scene.Tag("DiamondMineDrop", "DiamondMineDrop");
 		mine.drops = new[] { ItemsLootDrop(scene, "Diamond", 0.05f), ItemsLootDrop(scene, "Iron Ore", 0.3f), ItemsLootDrop(scene, "Coal Ore", 0.3f) };
+	}
+
+	static GameObject ItemsHint(SceneBuilder scene, string button)
+	{
+		scene.Add<UILabel>("HUD/Quick Access/" + button).text = button;
+		return scene.Hide("HUD/Quick Access/" + button);
 	}
 
 	static LootDrop ItemsLootDrop(SceneBuilder scene, string item, float chance)

@@ -80,10 +80,10 @@ public static partial class Scenes
 		scene.Add<Animator>("Player/Player");
 		scene.Add<LDThirdTime>("Player/Player");
 		inv.ThirdTime = model.GetComponent<LDThirdTime>();
-		LDBthirdViewControl view = scene.Add<LDBthirdViewControl>("Main Camera/Third View");
-		scene.Add<Camera>("Main Camera/Third View");
-		view.rayOrigin = scene.Object("Main Camera").transform;
-		view.rayEnd = scene.Object("Main Camera/Ray End").transform;
+		LDBthirdViewControl view = scene.Add<LDBthirdViewControl>("Player/Main Camera/Third View");
+		scene.Add<Camera>("Player/Main Camera/Third View");
+		view.rayOrigin = scene.Object("Player/Main Camera").transform;
+		view.rayEnd = scene.Object("Player/Main Camera/Ray End").transform;
 		view.rayEnd.localPosition = new Vector3(0, 0, -5.5f);
 		view.playerModel = model;
 		UICheckbox viewBox = scene.Add<UICheckbox>("UI Root/Settings Window/Main/Controls/Third Person");
@@ -91,8 +91,8 @@ public static partial class Scenes
 		viewBox.eventReceiver = view.gameObject;
 		viewBox.functionName = "ChangeView";
 		scene.Add<UILabel>("UI Root/Settings Window/Main/Controls/Third Person/Label").text = "Third person";
-		DigAnimation dig = scene.Add<DigAnimation>("Main Camera/Hand");
-		scene.Add<Animation>("Main Camera/Hand");
+		DigAnimation dig = scene.Add<DigAnimation>("Player/Main Camera/Hand");
+		scene.Add<Animation>("Player/Main Camera/Hand");
 		dig.idleAnimationName = "Idle";
 		dig.digAnimationName = new[] { "Dig1", "Dig2" };
 		dig.AssignDigger(scene.Add<Digger>("Player/Digger").gameObject);

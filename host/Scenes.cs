@@ -11,6 +11,13 @@ public static partial class Scenes
 		Engine.RegisterScene("Mineral", Mineral);
 		Engine.RegisterScene("PlayingMobile", PlayingMobile);
 		Engine.RegisterScene("Farm", Farm);
+		// A game pad the player has connected (GAME_PAD=xbox or moga), as the engine and the pad's plug-in see it.
+		string pad = System.Environment.GetEnvironmentVariable("GAME_PAD");
+		XboxController.connected = pad == "xbox";
+		MogaManager.connected = pad == "moga";
+		Input.joysticks.Clear();
+		if (XboxController.connected || MogaManager.connected)
+			Input.joysticks.Add(pad);
 	}
 
 	static void Menu()
@@ -39,12 +46,13 @@ public static partial class Scenes
 	/// <summary>The objects that every part of the game scene finds by tag or path.</summary>
 	static void PlayingCore(SceneBuilder scene)
 	{
-		scene.Tag("Main Camera", "MainCamera");
-		scene.Add<Camera>("Main Camera");
-		scene.Add("Main Camera", "CameraEffect");
 		scene.Tag("Terrain", "Terrain");
 		scene.Add("Terrain", "TerrainLoader", "MasterDatabase");
 		scene.Tag("Player", "Player");
+		// The main camera is the player's view, at eye height.
+		scene.Tag("Player/Main Camera", "MainCamera").transform.localPosition = new Vector3(0, 1.6f, 0);
+		scene.Add<Camera>("Player/Main Camera");
+		scene.Add("Player/Main Camera", "CameraEffect");
 		scene.Add("UI Root/Camera", "UICamera", "UICustomCursor");
 		scene.Tag("UI Root/Settings", "Settings");
 		scene.Tag("Player/Inventory", "Inventory");

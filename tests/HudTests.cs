@@ -42,7 +42,9 @@ public class HudTests
 		{
 			string shown = play.Do("wait 1", "show HUD/FPS");
 			Assert.Contains("HUD/FPS: 30.00 FPS", shown);
-			Assert.Matches(new Regex(@"\d+ Chunks\n\d+\.\d\d [KM]B\n\(0, 0, 0\)"), shown);
+			Assert.Matches(new Regex(@"\d+ Chunks\n\d+\.\d\d [KM]B\n\(0, 2, 0\)"), shown);
+			// The position is the player's view: it follows the player's walk.
+			Assert.EndsWith("(0, 2, 1)\n", play.Do("press Forward", "press Forward", "press Forward", "press Forward", "wait 1", "show HUD/FPS"));
 			Assert.Equal(Color.green, GameObject.Find("HUD/FPS").GetComponent<UILabel>().color);
 		}
 	}
@@ -83,20 +85,22 @@ public class HudTests
 			string shown = play.Do("wait 0.1", "show HUD");
 			Assert.Contains("HUD/Touch Controls/Label: Touch controls", shown);
 			Assert.DoesNotContain("Pad buttons", shown);
+			Assert.DoesNotContain("Quick Access", shown);
 		}
-		Input.joysticks.Add("Pad");
+		Environment.SetEnvironmentVariable("GAME_PAD", "xbox");
 		try
 		{
 			using (Play play = new Play("PlayingMobile"))
 			{
 				string shown = play.Do("wait 0.1", "show HUD");
 				Assert.Contains("HUD/Pad Hints/Label: Pad buttons", shown);
+				Assert.Contains("HUD/Quick Access/Select: Select", shown);
 				Assert.DoesNotContain("Touch controls", shown);
 			}
 		}
 		finally
 		{
-			Input.joysticks.Clear();
+			Environment.SetEnvironmentVariable("GAME_PAD", null);
 		}
 	}
 }

@@ -131,13 +131,13 @@ public class PlayerTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			Transform view = GameObject.Find("Main Camera/Third View").transform;
-			World.Active[0, 0, -3] = new Block(BlockTypes.Stone);
+			Transform view = GameObject.Find("Player/Main Camera/Third View").transform;
+			World.Active[0, 1, -3] = new Block(BlockTypes.Stone);
 			float before = LDGameState.ThirdTimeSum;
 			play.Do("wait 2.5", "click HUD/Fold Button", "click HUD/Function Table/Settings", "click UI Root/Settings Window/Main/Controls/Third Person", "wait 0.5");
 			Assert.True(GameObject.Find("Player/Player").activeSelf);
 			Assert.Equal(-1, view.localPosition.z);
-			World.Active[0, 0, -3] = new Block(BlockTypes.None);
+			World.Active[0, 1, -3] = new Block(BlockTypes.None);
 			play.Do("wait 36");
 			Assert.Equal(-4, view.localPosition.z);
 			play.Do("click UI Root/Settings Window/Main/Controls/Third Person", "wait 0.5");
@@ -151,7 +151,7 @@ public class PlayerTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			Animation hand = GameObject.Find("Main Camera/Hand").GetComponent<Animation>();
+			Animation hand = GameObject.Find("Player/Main Camera/Hand").GetComponent<Animation>();
 			play.Do("wait 2.5", "send Player/Digger Dig", "wait 0.3");
 			Assert.True(hand.IsPlaying("Dig1") || hand.IsPlaying("Dig2"));
 			play.Do("wait 1");

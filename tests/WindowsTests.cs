@@ -49,26 +49,27 @@ public class WindowsTests
 	}
 
 	[Fact]
-	public void APadButtonOpensItsWindowOnlyWhileThePadIsConnected()
+	public void APadButtonOpensAndClosesTheInventoryOnlyWithAPadConnected()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			Inventory inv = Settings;
-			play.Do("wait 1");
-			try
+			play.Do("wait 1", "press Xbox X", "wait 0.1");
+			Assert.False(Settings.inventoryGameObject.activeInHierarchy);
+		}
+		Environment.SetEnvironmentVariable("GAME_PAD", "xbox");
+		try
+		{
+			using (Play play = new Play("PlayingMobile"))
 			{
-				XboxController.dPadLeft = true;
-				Engine.Step();
-				Assert.False(inv.questGameObject.activeInHierarchy);
-				XboxController.connected = true;
-				Engine.Step();
-				Assert.True(inv.questGameObject.activeInHierarchy);
+				play.Do("wait 1", "press Xbox X", "wait 0.1");
+				Assert.True(Settings.inventoryGameObject.activeInHierarchy);
+				play.Do("press Xbox X", "wait 0.1");
+				Assert.False(Settings.inventoryGameObject.activeInHierarchy);
 			}
-			finally
-			{
-				XboxController.connected = false;
-				XboxController.dPadLeft = false;
-			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_PAD", null);
 		}
 	}
 

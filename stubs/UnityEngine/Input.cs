@@ -10,7 +10,7 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the button or KeyCode name is down during the next frame and up the frame after.</summary>
 		public static void Press(string name) { pressed.Add(name); }
 
-		/// <summary>Stand-in only: the names of the connected game pads (none unless a test adds one).</summary>
+		/// <summary>Stand-in only: the names of the connected game pads (none unless the start connects one).</summary>
 		public static readonly List<string> joysticks = new List<string>();
 		public static string[] GetJoystickNames() { return joysticks.ToArray(); }
 

@@ -1,23 +1,24 @@
-// Stand-in for the Xbox game-pad input: no pad is connected, so nothing is ever released,
-// unless a test sets connected and names the released buttons (stand-in-only statics).
-using System.Collections.Generic;
-
+// Stand-in for the Xbox game-pad input: no pad is connected unless the start connects one (GAME_PAD=xbox);
+// a button is released the frame after the start presses "Xbox NAME" (a Button or DPadUp/Down/Left/Right).
 public static class XboxController
 {
 	public enum Button { A, B, X, Y, LB, RB, Back, Start }
 
-	/// Stand-in only: whether a pad is connected, and what it released this frame.
+	/// Stand-in only: whether a pad is connected.
 	public static bool connected;
-	public static readonly HashSet<Button> released = new HashSet<Button>();
-	public static bool dPadUp, dPadDown, dPadLeft, dPadRight;
 
 	public static bool GetButtonUp(Button button)
 	{
-		return connected && released.Contains(button);
+		return Up(button.ToString());
 	}
 
-	public static bool DPadUpUp { get { return connected && dPadUp; } }
-	public static bool DPadDownUp { get { return connected && dPadDown; } }
-	public static bool DPadLeftUp { get { return connected && dPadLeft; } }
-	public static bool DPadRightUp { get { return connected && dPadRight; } }
+	public static bool DPadUpUp { get { return Up("DPadUp"); } }
+	public static bool DPadDownUp { get { return Up("DPadDown"); } }
+	public static bool DPadLeftUp { get { return Up("DPadLeft"); } }
+	public static bool DPadRightUp { get { return Up("DPadRight"); } }
+
+	static bool Up(string name)
+	{
+		return connected && UnityEngine.Input.GetButtonUp("Xbox " + name);
+	}
 }
