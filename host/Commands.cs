@@ -80,7 +80,7 @@ public class Commands
 	{
 		for (int i = rest.Length; i > 0; i = rest.LastIndexOf(' ', i - 1))
 		{
-			GameObject go = GameObject.Find(rest.Substring(0, i));
+			GameObject go = FindPath(rest.Substring(0, i));
 			if (go != null)
 			{
 				tail = rest.Substring(i).Trim();
@@ -94,10 +94,34 @@ public class Commands
 
 	GameObject Find(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = FindPath(path);
 		if (go == null)
 			output.WriteLine("no active object at " + path);
 		return go;
+	}
+
+	/// <summary>GameObject.Find, where a segment NAME[N] after the first picks the Nth (from 1) active child of that name.</summary>
+	static GameObject FindPath(string path)
+	{
+		string[] parts = path.Split('/');
+		int i = Array.FindIndex(parts, p => Index(p) > 0);
+		if (i <= 0)
+			return GameObject.Find(path);
+		GameObject go = GameObject.Find(string.Join("/", parts, 0, i));
+		for (; go != null && i < parts.Length; i++)
+		{
+			int n = Index(parts[i]);
+			string name = n > 0 ? parts[i].Substring(0, parts[i].LastIndexOf('[')) : parts[i];
+			go = go.transform.Cast<Transform>().Select(t => t.gameObject).Where(c => c.activeInHierarchy && c.name == name).Skip(Math.Max(n, 1) - 1).FirstOrDefault();
+		}
+		return go;
+	}
+
+	/// <summary>N of a segment NAME[N]; 0 when it has none.</summary>
+	static int Index(string part)
+	{
+		int open = part.LastIndexOf('['), n;
+		return open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n) && n > 0 ? n : 0;
 	}
 
 	/// <summary>Prints the labels under the path (every scene root when empty) as the screen shows them.</summary>

@@ -43,6 +43,11 @@ public class AchievementTests
 			Assert.Contains("ACHIEVE REWARD: Item 8x Planks", printed);
 			Assert.Contains("Achieve Row(Clone)/Reward Label: Complete", printed);
 			Assert.Equal(8, AchievementManager.instance.collector.Count("Planks", 0));
+
+			// A row after the first is reached as the Nth of the same-named rows: Zombie Hunter, with a recipe.
+			play.Do("send Player Hit Zombie", "send Player Hit Zombie", "send Player Hit Zombie", "send Player Hit Zombie", "click UI Root/Achievements/Contents/Achieve Row(Clone)[2]/Claim");
+			Assert.Equal(2, DiamondManager.value);
+			Assert.False(RecipeManager.Recipes(RecipeManager.Category.Table).Find(r => r.name == "Angelic Swords").locked);
 			// The sign-in service is not signed in: nothing is pushed to it.
 			Assert.Null(AchievementManager.instance.handler);
 			Assert.DoesNotContain("GP ACHIEVE", play.Output);
