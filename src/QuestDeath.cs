@@ -11,6 +11,7 @@ public class QuestDeath : QuestOptionNode
 
 	public override void Start()
 	{
+		isComplete = false;
 		if (!isChecking)
 		{
 			isChecking = true;
@@ -39,6 +40,7 @@ public class QuestDeath : QuestOptionNode
 			yield return new WaitForEndOfFrame();
 		}
 		isComplete = true;
+		isChecking = false;
 		Debug.Log("QUEST DEATH");
 	}
 }

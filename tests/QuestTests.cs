@@ -50,7 +50,7 @@ public class QuestTests
 			shown = play.Do("press Exit", "wait 0.2", "press Forward", "wait 1", "press Inventory", "wait 0.5", "press Exit", "wait 0.5");
 			Assert.Contains("QUEST WALK: Complete", shown);
 			Assert.Contains("QUEST WINDOW: Opened Inventory Window", shown);
-			Assert.Equal("stone", CharPrefs.Current().GetString("Quest: Welcome", ""));
+			Assert.Equal("merchant", CharPrefs.Current().GetString("Quest: Welcome", ""));
 		}
 	}
 
@@ -117,7 +117,7 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void DyingDuringTheFightRunsItsFailureStep()
+	public void DyingDuringTheFightRunsItsFailureStepAndTheRetriedFightCanBeWon()
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
@@ -128,6 +128,12 @@ public class QuestTests
 			Assert.Equal("kill", CharPrefs.Current().GetString("Quest: Welcome", ""));
 			play.Do("click UI Root/Die/Respawn", "wait 1");
 			Assert.Equal("dead", CharPrefs.Current().GetString("Quest: Welcome", ""));
+
+			// "Again" and "Bring it on" start a fresh watch: no new death, and the kill wins.
+			play.Do("click NPCs/Guide", "wait 0.2", "click " + Window + "/Option1", "wait 0.5", "click " + Window + "/Option1", "wait 1");
+			Assert.Equal("kill", QuestManager.instance.questsTitle["Welcome"].StepID);
+			shown = play.Do("send Player Hit Zombie", "wait 0.5", "click NPCs/Guide", "wait 0.2", "click " + Window + "/Option1", "wait 0.5");
+			Assert.Contains("QUEST COMPLETE: Welcome", shown);
 		}
 	}
 
