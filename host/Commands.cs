@@ -47,8 +47,16 @@ public class Commands
 					string tail;
 					GameObject go = FindLeading(rest, out tail);
 					string[] parts = tail.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-					if (go != null && parts.Length > 0)
-						go.SendMessage(parts[0], parts.Length > 1 ? parts[1] : null, SendMessageOptions.DontRequireReceiver);
+					if (go == null || parts.Length == 0)
+						break;
+					string arg = parts.Length > 1 ? parts[1] : null;
+					if (Sent(go, parts[0]))
+						go.SendMessage(parts[0], arg, SendMessageOptions.DontRequireReceiver);
+					else if (!Helped(go, parts[0], arg))
+					{
+						output.WriteLine("refused: no button or helper sends " + parts[0] + " to " + PathOf(go.transform));
+						return true;
+					}
 					break;
 				}
 			case "text":
@@ -73,6 +81,37 @@ public class Commands
 		}
 		Engine.Step();
 		return true;
+	}
+
+	/// <summary>Whether a button of the loaded scenes (its UIButtonMessage, or a radio's UIRadioEvent) sends method to go.</summary>
+	static bool Sent(GameObject go, string method)
+	{
+		Component[] all = Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToArray();
+		return all.OfType<UIButtonMessage>().Any(b => (b.target != null ? b.target : b.gameObject) == go && b.functionName == method)
+			|| all.OfType<UIRadioEvent>().Any(r => r.eventReceiver == go && r.functionName == method);
+	}
+
+	/// <summary>Calls method (taking the argument, or none) of one of the start's helper components on go, if one has it.</summary>
+	static bool Helped(GameObject go, string method, string arg)
+	{
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		foreach (MonoBehaviour helper in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().Assembly == typeof(Commands).Assembly))
+		{
+			MethodInfo m = helper.GetType().GetMethod(method, flags, null, new[] { typeof(string) }, null);
+			MethodInfo none = helper.GetType().GetMethod(method, flags, null, Type.EmptyTypes, null);
+			if (m == null && none == null)
+				continue;
+			try
+			{
+				(m ?? none).Invoke(helper, m != null ? new object[] { arg } : null);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
+			return true;
+		}
+		return false;
 	}
 
 	/// <summary>The object named by the longest leading words of "PATH REST" (a path may hold spaces, as "UI Root"); tail is the rest.</summary>

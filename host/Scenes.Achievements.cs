@@ -97,7 +97,8 @@ public static partial class Scenes
 
 // The player's hit, which the game leaves to its tool scripts (not among its sources):
 // "send Player Hit Zombie" brings a mob of that kind in front of the player (MOBManagement.ForceSpawn)
-// and strikes it with the held item until it dies.
+// and strikes it with the held item until it dies; also experience from play, placing the held block
+// and a drag on the touch screen.
 public class PlayerHand : MonoBehaviour
 {
 	void Hit(string kind)
@@ -109,5 +110,26 @@ public class PlayerHand : MonoBehaviour
 		InvGameItem held = GameObject.FindWithTag("Inventory").GetComponent<InvEquipment>().GetItem(InvBaseItem.Slot.Weapon);
 		Health health = mob.GetComponent<Health>();
 		health.Attacked(-health.GetMaxHealth(), GetComponent<PlayerHealth>(), held != null ? held.baseItem : null);
+	}
+
+	/// <summary>Experience from play, the message a kill sends (Health.Die).</summary>
+	void Gain(string amount)
+	{
+		SendMessage("AddjustCurrentExperience", int.Parse(amount), SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>The terrain kit's placer: the held block is placed, one of it used up.</summary>
+	void Place()
+	{
+		GameObject.FindWithTag("Inventory").GetComponent<InventoryCollector>().Consume();
+	}
+
+	/// <summary>A finger pressed on the slot at the path and dragged away: NGUI's press and drag, which pick up its top stack.</summary>
+	void Drag(string slotPath)
+	{
+		GameObject slot = GameObject.Find(slotPath);
+		UICamera.Notify(slot, "OnPress", true);
+		UICamera.Notify(slot, "OnDrag", new Vector2(0, 20));
+		UICamera.Notify(slot, "OnPress", false);
 	}
 }

@@ -126,6 +126,9 @@ public static partial class Scenes
 		scene.Object("Mobs/Boat").transform.position = new Vector3(20.5f, 0, 0.5f);
 		scene.Add<CarMotor>("Mobs/Car").car = scene.Add<Car>("Mobs/Car");
 		scene.Object("Mobs/Car").transform.position = new Vector3(-10.5f, 0, 0.5f);
+		// A tap on a vehicle mounts it.
+		PlayerButton(scene, "Mobs/Boat", scene.Object("Mobs/Boat"), "Mount");
+		PlayerButton(scene, "Mobs/Car", scene.Object("Mobs/Car"), "Mount");
 
 		// Event worlds: the panel's buttons (key G opens it), the fade and loading screen.
 		LDBFubenManager fuben = scene.Add<LDBFubenManager>("Event World Manager");
@@ -211,7 +214,7 @@ public class WorldBlocks : MonoBehaviour
 	}
 }
 
-/// <summary>Brings a mob of a kind 1.5 units before this object (the game's own spawning is not among its sources).</summary>
+/// <summary>Brings a mob of a kind 1.5 units before this object (the game's own spawning is not among its sources), or lands a mob's blow on it.</summary>
 public class MobSpawner : MonoBehaviour
 {
 	void Spawn(string kind)
@@ -219,6 +222,12 @@ public class MobSpawner : MonoBehaviour
 		Vector3 at = transform.position + transform.forward * 1.5f;
 		MOBManagement mobs = (MOBManagement)Object.FindObjectOfType(typeof(MOBManagement));
 		mobs.ForceSpawn(new Vector3i(Mathf.FloorToInt(at.x), Mathf.FloorToInt(at.y), Mathf.FloorToInt(at.z)), Helper.ParseEnum<MOBTypes>(kind), 8, null, Quaternion.identity);
+	}
+
+	/// <summary>A mob's blow of that size on this object, as a mob's attack lands (armour and shield count).</summary>
+	void Blow(string size)
+	{
+		GetComponent<HealthBase>().Attacked(-float.Parse(size), null, null);
 	}
 }
 

@@ -67,6 +67,7 @@ public static partial class Scenes
 		inv.creativeBookIcon = WinButton(scene, w + "/Creative Book Icon", inv.gameObject, "ShowCreativeBook");
 		// The shop's panels are closed as game mode leaves them; X opens them.
 		inv.ItemsStore = scene.Hide(w + "/Items Store");
+		WinButton(scene, w + "/Items Store/Redeem Coupon", inv.gameObject, "ShowRedeemCoupon", "Redeem coupon");
 		inv.ShopTools = WinWindow(scene, w + "/Shop Tools", "Shop");
 		inv.ShopToolsTables = scene.Hide(w + "/Shop Tools Tables");
 		scene.Add<UICheckbox>(w + "/Shop Tools Tables/Table/ControlSettingsButton");
@@ -111,6 +112,7 @@ public static partial class Scenes
 		inv.teleportList = WinWindow(scene, "UI Root/Teleport", "Teleport");
 		inv.worldList = WinWindow(scene, "UI Root/Teleport/Worlds", "Worlds");
 		inv.bedList = WinWindow(scene, "UI Root/Teleport/Beds", "Beds");
+		WinButton(scene, "UI Root/Teleport/Beds/Name", inv.gameObject, "ShowBedNamePanel", "Name");
 		inv.progressBar = scene.Hide("UI Root/Progress Bar");
 
 		// Settings: a window of its own camera, with save and exit.
@@ -186,6 +188,7 @@ public static partial class Scenes
 		scene.Add<ControllerCheck>("HUD");
 		scene.Add<ifMOGA>("HUD/Touch Controls");
 		scene.Add<UILabel>("HUD/Touch Controls/Label").text = "Touch controls";
+		WinButton(scene, "HUD/Touch Controls/Dig", scene.Object("Player/Digger"), "Dig");
 		scene.Add<ifNoMOGA>("HUD/Pad Hints");
 		scene.Add<UILabel>("HUD/Pad Hints/Label").text = "Pad buttons";
 	}

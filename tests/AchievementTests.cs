@@ -118,7 +118,7 @@ public class AchievementTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			string printed = play.Do("wait 0.5", "send Player AddjustCurrentExperience 500", "wait 0.1", "show HUD/Achievement Button");
+			string printed = play.Do("wait 0.5", "send Player Gain 500", "wait 0.1", "show HUD/Achievement Button");
 			Assert.Contains("Notification: Achievement unlocked: Growing Up", printed);
 			// the hidden "Explorer" (level 2) unlocks too, without a notification
 			Assert.Contains("HUD/Achievement Button/Count: 2", printed);

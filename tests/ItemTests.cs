@@ -22,7 +22,7 @@ public class ItemTests
 			Assert.Equal(1, Collector.Count("Stone", 0));
 			Assert.Equal("Stone", Collector.weapon.name);
 			// Using the held item (a block placed) takes a unit from its slot; the last one empties the hand.
-			play.Do("send Player/Inventory Consume", "wait 0.1");
+			play.Do("send Player Place", "wait 0.1");
 			Assert.Equal(0, Collector.Count("Stone", 0));
 			Assert.Null(Collector.weapon);
 		}
@@ -95,8 +95,8 @@ public class ItemTests
 		play.Do("wait 1");
 		Collector.Collect("Iron Ore", 0, 2);
 		Collector.Collect("Coal Ore", 0, 1);
-		play.Do("click Blocks/Furnace", "wait 0.1", "send UI Root/Quick Slots/Slot1 GrabAll", "click " + Furnace + "/Input",
-			"send UI Root/Quick Slots/Slot2 GrabAll", "click " + Furnace + "/Fuel", "wait 0.5");
+		play.Do("click Blocks/Furnace", "wait 0.1", "send Player Drag UI Root/Quick Slots/Slot1", "click " + Furnace + "/Input",
+			"send Player Drag UI Root/Quick Slots/Slot1", "click " + Furnace + "/Input", "send Player Drag UI Root/Quick Slots/Slot2", "click " + Furnace + "/Fuel", "wait 0.5");
 	}
 
 	[Fact]

@@ -19,14 +19,14 @@ public class PlayerTests
 			PlayerHealth player = Player();
 			DayTimeManager day = player.dayTime;
 			float time = day.time;
-			play.Do("wait 11", "send Player GetAttacked -20", "click Blocks/Bed", "wait 3");
+			play.Do("wait 11", "send Player Blow 20", "click Blocks/Bed", "wait 3");
 			Assert.Equal(100, player.GetHealth());
 			Assert.InRange(day.time - time, 0.34f, 0.35f);
 			play.Do("send Player Spawn Zombie", "wait 1.5");
 			Assert.Equal(85, player.GetHealth());
 			player.attributes[InvStat.Identifier.Mana].value = 30;
 			player.attributes[InvStat.Identifier.Breath].value = 30;
-			play.Do("send Player GetAttacked -200", "wait 1");
+			play.Do("send Player Blow 200", "wait 1");
 			Assert.True(player.IsDead());
 			Assert.Contains("UI Root/Die/Message/Label: Leveling down...", play.Do("show UI Root/Die"));
 			play.Do("click UI Root/Die/Respawn", "wait 3");
@@ -72,7 +72,7 @@ public class PlayerTests
 		using (Play play = new Play("PlayingMobile"))
 		{
 			PlayerHealth player = Player();
-			play.Do("wait 11", "send Player AddjustCurrentExperience 150", "send Player GetAttacked -200", "wait 1");
+			play.Do("wait 11", "send Player Gain 150", "send Player Blow 200", "wait 1");
 			Assert.Equal(0, player.GetComponent<Experience>().curLvl);
 			Assert.Contains("钻石不足", play.Do("click UI Root/Die/Revive", "wait 1", "show UI Root/Charge Options"));
 			play.Do("click UI Root/Charge Options/Close", "wait 1");
@@ -93,10 +93,10 @@ public class PlayerTests
 		using (Play play = new Play("Mineral"))
 		{
 			PlayerHealth player = Player();
-			play.Do("wait 11", "send Player AddjustCurrentExperience 100", "wait 0.1");
+			play.Do("wait 11", "send Player Gain 100", "wait 0.1");
 			Assert.Equal(110, player.GetHealth());
 			Assert.Equal(105, player.attributes[InvStat.Identifier.Mana].value);
-			play.Do("send Player GetAttacked -200", "wait 1", "click UI Root/Die/Revive", "wait 3");
+			play.Do("send Player Blow 200", "wait 1", "click UI Root/Die/Revive", "wait 3");
 			Assert.Equal("PlayingMobile", Application.loadedLevelName);
 		}
 	}
@@ -115,7 +115,7 @@ public class PlayerTests
 			play.Do("wait 0.1", "press Forward", "press Forward");
 			Assert.Equal(0.5f, boat.position.z);
 
-			play.Do("send Mobs/Car Mount", "press Forward", "press Forward", "send Mobs/Car UnMount", "press Forward");
+			play.Do("send Mobs/Car Mount", "press Forward", "press Forward", "press Unmount", "press Forward");
 			float z = car.position.z;
 			Assert.True(z > 0.8f);
 			play.Do("press Forward");

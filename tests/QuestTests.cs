@@ -122,7 +122,8 @@ public class QuestTests
 		using (Play play = new Play("PlayingMobile"))
 		{
 			Restart(play, "Welcome", "kill");
-			string shown = play.Do("wait 8", "send Player GetAttacked -1000", "wait 1");
+			GameObject.Find("Player/Left Hand/Shield").GetComponent<Shield>().blockChance = 0;
+			string shown = play.Do("wait 8", "send Player Blow 1000", "wait 1");
 			Assert.Contains("QUEST DEATH", shown);
 			// The failure runs once the player lives again.
 			Assert.Equal("kill", CharPrefs.Current().GetString("Quest: Welcome", ""));
@@ -171,7 +172,7 @@ public class QuestTests
 			Assert.Contains("Dialog: Now hold a Stone and place it.", shown);
 
 			// Placing the held stone (one unit used out of the hand) moves on once no window is open.
-			shown = play.Do("click " + Window + "/Close", "wait 0.2", "click UI Root/Quick Slots/Slot1", "send Player/Inventory Consume", "wait 0.5");
+			shown = play.Do("click " + Window + "/Close", "wait 0.2", "click UI Root/Quick Slots/Slot1", "send Player Place", "wait 0.5");
 			Assert.Contains("QUEST PLACE: 1/1 Stone", shown);
 			shown = play.Do("click NPCs/Guide", "wait 0.2", "show " + Window, "click " + Window + "/Option1", "wait 1");
 			Assert.Contains("Dialog: Well built!", shown);

@@ -52,7 +52,7 @@ public class ShopTests
 			Assert.False(WaitingWindow.isShow());
 
 			SDKService.TestAnswerNextPay(-1);
-			Assert.Contains("Notification: 支付取消", play.Do("send Billing CreatOrder 3", "click UI Root/Charge Options/Pay", "wait 2"));
+			Assert.Contains("Notification: 支付取消", play.Do("send UI Root/Settings ShowPurchaseDiamond", "click UI Root/Purchase Diamonds/MessageItems/Diamond_700", "click UI Root/Charge Options/Pay", "wait 2"));
 			Assert.Equal(0, DiamondManager.value);
 		}
 	}
@@ -70,10 +70,11 @@ public class ShopTests
 				foreach (int order in new[] { 0, 0, 2, 3, 3, 5, 5 })
 				{
 					SDKService.TestAnswerNextPay(1);
-					Assert.Contains("Notification: 支付成功", play.Do("send Billing CreatOrder " + order, "click UI Root/Charge Options/Pay", "wait 2"));
+					LDIAP.Instance.CreatOrder(order);
+					Assert.Contains("Notification: 支付成功", play.Do("click UI Root/Charge Options/Pay", "wait 2"));
 				}
 				Assert.Equal(100 * 3 + 450 + 700 * 3 + 2550 * 3, DiamondManager.value);
-				play.Do("send Billing CreatOrder 0");
+				LDIAP.Instance.CreatOrder(0);
 				Assert.False(Active("UI Root/Charge Options/FirstPurchase"));
 			}
 		}
@@ -106,6 +107,24 @@ public class ShopTests
 			Assert.True(Active("UI Root/VIP Not Again"));
 		}
 		LDGameState.VIP = false;
+	}
+
+	[Fact]
+	public void SendRefusesWhatNoButtonOrHelperSendsSoSyncVipAndReviveStayShut()
+	{
+		FreshServer();
+		using (Play play = new Play())
+		{
+			Assert.Contains("refused: no button or helper sends LinkSuccess to UI Root/Sync", play.Do("click UI Root/MainMenu/Sync", "send UI Root/Sync LinkSuccess", "wait 2"));
+			Assert.Equal(0f, GameObject.Find("UI Root/Sync").GetComponent<SynchronizeZip>().fillLevel.fillAmount);
+			Engine.LoadScene("PlayingMobile");
+			GameObject.Find("Player/Left Hand/Shield").GetComponent<Shield>().blockChance = 0;
+			string shown = play.Do("wait 11", "send Player Blow 200", "wait 1", "send Player _currentSpwanPlayer", "send Billing AddVIPAsk", "wait 1", "send Billing VIPSetPay", "wait 2");
+			Assert.Contains("refused: no button or helper sends _currentSpwanPlayer to Player", shown);
+			Assert.Contains("refused: no button or helper sends VIPSetPay to Billing", shown);
+			Assert.True(PlayerHealth.instance.IsDead());
+			Assert.False(Active("UI Root/VIP Success"));
+		}
 	}
 
 	[Fact]
@@ -155,7 +174,9 @@ public class ShopTests
 	{
 		using (Play play = new Play("Menu"))
 		{
-			string shown = play.Do("wait 1", "send UI Root/BuyDiamond Init 100", "show UI Root/BuyDiamond");
+			play.Do("wait 1");
+			MenuBuyDiamond.Instance.Init(100);
+			string shown = play.Do("show UI Root/BuyDiamond");
 			Assert.Contains("BuyDiamond/Panel/Tip: 花费6元购买100钻石", shown);
 			SDKService.TestAnswerNextPay(1);
 			Assert.Contains("UI Root/Diamonds: 200", play.Do("click UI Root/BuyDiamond/Panel/Pay", "wait 2", "show UI Root/Diamonds"));

@@ -116,7 +116,8 @@ public class WindowsTests
 	{
 		using (Play play = new Play("PlayingMobile"))
 		{
-			Assert.Contains("UI Root/Die/Message/Label: You DIED!!!", play.Do("wait 1", "send UI Root/Settings DiePanel", "show UI Root/Die"));
+			GameObject.Find("Player/Left Hand/Shield").GetComponent<Shield>().blockChance = 0;
+			Assert.Contains("UI Root/Die/Message/Label: You DIED!!!", play.Do("wait 11", "send Player Blow 200", "wait 1", "send UI Root/Settings GameMode", "show UI Root/Die"));
 			play.Do("press Exit", "wait 0.1", "press Inventory", "wait 0.1");
 			Assert.True(Settings.dieGameObject.activeInHierarchy);
 			Assert.False(Settings.inventoryGameObject.activeInHierarchy);
