@@ -126,6 +126,8 @@ public static partial class Scenes
 		WinButton(scene, s + "/Main/Exit To Menu", inv.gameObject, "ExitToMenu", "Save and exit");
 		WinButton(scene, s + "/Main/Exit Without Saving", inv.gameObject, "ExitToMenuWithoutSaving", "Exit without saving");
 		WinButton(scene, s + "/Main/Close", inv.gameObject, "GameMode", "Back");
+		WinButton(scene, s + "/Main/Worlds", inv.gameObject, "ShowWorldList", "Worlds");
+		WinButton(scene, s + "/Main/Beds", inv.gameObject, "ShowBedList", "Beds");
 		// Its text is translated when the window first opens.
 		WinButton(scene, s + "/Main/Get More", inv.gameObject, "ShowPurchaseDiamond");
 		scene.Add<UnityEngine.UI.Text>(s + "/Main/Get More").text = "get more";
