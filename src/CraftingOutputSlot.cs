@@ -98,6 +98,13 @@ public class CraftingOutputSlot : UIItemSlot
 		GrabAll();
 	}
 
+	public override void OnDrag(Vector2 delta)
+	{
+		totalDrag += delta.sqrMagnitude;
+		if (totalDrag >= 200f)
+			GrabAll();
+	}
+
 	public override void OnLeftClick()
 	{
 		InvGameItem result = observedItem;

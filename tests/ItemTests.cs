@@ -89,6 +89,23 @@ public class ItemTests
 		}
 	}
 
+	[Fact]
+	public void DragOnTheCraftTablesOutputCraftsOnceIntoTheHand()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			const string Table = "UI Root/Inventory Window/Craft Table";
+			play.Do("wait 1");
+			Collector.Collect("Planks", 0, 2);
+			play.Do("click Blocks/Crafting Table", "wait 0.1", "send Player Drag UI Root/Quick Slots/Slot1", "click " + Table + "/Grid1",
+				"send Player Drag UI Root/Quick Slots/Slot1", "click " + Table + "/Grid4", "send Player Drag " + Table + "/Output", "click UI Root/Quick Slots/Slot5");
+			Assert.Equal(4, Collector.Count("Stick", 0));
+			Assert.Equal(0, Collector.Count("Planks", 0));
+			Assert.DoesNotContain("Output", play.Do("send Player Drag " + Table + "/Output", "wait 0.1", "show " + Table));
+			Assert.Null(UIItemSlot.draggedItem);
+		}
+	}
+
 	/// <summary>Two iron ore and a coal (five minutes of fire) laid into the furnace from the quick slots.</summary>
 	static void LoadFurnace(Play play)
 	{

@@ -179,7 +179,7 @@ namespace UnityEngine
 
 		internal static void DestroyLater(Object obj, float t) { doomed.Add(new KeyValuePair<Object, double>(obj, Time.clock + t)); }
 
-		/// <summary>Destroys now: OnDisable and OnDestroy on the scripts, children first; the object then equals null.</summary>
+		/// <summary>Destroys now: OnDisable on the whole hierarchy while it stands, then OnDestroy, children first; the object then equals null.</summary>
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj.destroyed)
@@ -187,6 +187,7 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
+				Disable(go);
 				foreach (Transform child in go.transform)
 					DestroyNow(child.gameObject);
 				foreach (Component c in go.components.ToList())
@@ -203,6 +204,18 @@ namespace UnityEngine
 			}
 			else
 				obj.destroyed = true;
+		}
+
+		static void Disable(GameObject go)
+		{
+			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
+				if (!b.destroyed && b.enabledState)
+				{
+					b.enabledState = false;
+					Call(b, "OnDisable");
+				}
+			foreach (Transform child in go.transform)
+				Disable(child.gameObject);
 		}
 
 		static void Kill(Component c)
