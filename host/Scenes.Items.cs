@@ -83,15 +83,16 @@ public static partial class Scenes
 		collector.deathButton = scene.Add<UILabel>(diePath + "/Revive/Label");
 
 		// The crafting stations: their cells are kept per block (LoadData), their pages show them.
-		FurnaceItemStorage table = ItemsStation(scene, ref inv.craftTableStorage, "CraftTable", 9);
-		string tablePath = Commands.PathOf(ItemsPart(scene, ref inv.invCraftTable, "invCraftTable", true).transform);
-		for (int i = 0; i < 9; i++)
-			ItemsSlot<UIItemSlot>(scene, tablePath + "/Grid" + (i + 1), table, i);
-		CraftingOutputSlot tableOutput = ItemsSlot<CraftingOutputSlot>(scene, tablePath + "/Output", null, 0);
-		tableOutput.recipeManager = scene.Add<RecipeManager>(tablePath + "/Output");
-		tableOutput.input = table;
-		tableOutput.inventoryCollector = collector;
-		ItemsStation(scene, ref inv.coloringStorage, "Coloring", 9);
+		ItemsGrid<CraftingOutputSlot>(scene, ItemsPart(scene, ref inv.invCraftTable, "invCraftTable", true), ItemsStation(scene, ref inv.craftTableStorage, "CraftTable", 9), RecipeManager.Category.Table, collector);
+		ItemsGrid<CraftingOutputSlot>(scene, ItemsPart(scene, ref inv.invColoringBlock, "invColoringBlock", true), ItemsStation(scene, ref inv.coloringStorage, "Coloring", 9), RecipeManager.Category.Coloring, collector);
+		GameObject anvil = null, chest = null;
+		ItemsGrid<RepairSlot>(scene, ItemsPart(scene, ref inv.invAnvil, "invAnvil", true), ItemsStation(scene, ref anvil, "Anvil", 9), RecipeManager.Category.Anvil, collector);
+		// The chest's three rows, kept per chest block: the block loads them as it opens.
+		FurnaceItemStorage chestCells = ItemsStation(scene, ref chest, "Chest", 27);
+		string chestPath = Commands.PathOf(ItemsPart(scene, ref inv.invChest, "invChest", true).transform);
+		for (int i = 0; i < 27; i++)
+			ItemsSlot<UIItemSlot>(scene, chestPath + "/Slot" + (i + 1), chestCells, i);
+		scene.Add<StationBlock>("Blocks/Chest").cells = chestCells;
 
 		MasterDatabase master = scene.Add<MasterDatabase>("Terrain");
 		master.furnaceOutput = ItemsTimedStation(scene, ItemsPart(scene, ref inv.invFurnace, "invFurnace", true), "Furnace", RecipeManager.Category.Furnace, collector);
@@ -195,6 +196,19 @@ public static partial class Scenes
 		storage.storageName = name;
 		storage.size = size;
 		return storage;
+	}
+
+	/// <summary>A crafting page: cells Grid1..9 of storage, and an Output making the category's recipes.</summary>
+	static void ItemsGrid<T>(SceneBuilder scene, GameObject page, ItemStorage storage, RecipeManager.Category category, InventoryCollector collector) where T : CraftingOutputSlot
+	{
+		string path = Commands.PathOf(page.transform);
+		for (int i = 0; i < 9; i++)
+			ItemsSlot<UIItemSlot>(scene, path + "/Grid" + (i + 1), storage, i);
+		T output = ItemsSlot<T>(scene, path + "/Output", null, 0);
+		output.recipeManager = scene.Add<RecipeManager>(path + "/Output");
+		output.recipeManager.category = category;
+		output.input = storage;
+		output.inventoryCollector = collector;
 	}
 
 	/// <summary>

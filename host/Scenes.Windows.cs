@@ -226,10 +226,14 @@ public class StationBlock : MonoBehaviour
 {
 	public string message;
 	public Vector3i location;
+	/// <summary>A chest's cells, loaded for its location as it opens.</summary>
+	public ItemStorage cells;
 
 	void OnClick()
 	{
 		GameObject settings = GameObject.FindWithTag("Settings");
+		if (cells != null)
+			cells.SendMessage("LoadData", location);
 		if (message == "ShowChest")
 			settings.SendMessage(message, gameObject);
 		else

@@ -157,6 +157,29 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AnvilAndColoringBlockCraftInTheirCellsAndTheChestKeepsItsItemsOverAReload()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			const string anvil = "UI Root/Inventory Window/Anvil/", coloring = "UI Root/Inventory Window/Coloring Block/", slot = "send Player Drag UI Root/Quick Slots/Slot";
+			play.Do("wait 1");
+			Collector.Collect("Iron Bar", 0, 3);
+			Collector.Collect("Stick", 0, 1);
+			Collector.Collect("Coal Ore", 0, 2);
+			play.Do("click Blocks/Anvil", "wait 0.1", slot + 1, "click " + anvil + "Grid1", slot + 1, "click " + anvil + "Grid2", slot + 1, "click " + anvil + "Grid3",
+				slot + 2, "click " + anvil + "Grid5", "click " + anvil + "Output");
+			Assert.Equal(1, Collector.Count("Iron Hammer", 0));
+			Assert.Contains("Name: Iron Hammer", play.Do("press Recipe Book", "wait 0.1", "show UI Root/RecipeList"));
+			play.Do("press Exit", "wait 0.1", "click Blocks/Coloring Block", "wait 0.1", slot + 3, "click " + coloring + "Grid1", "click " + coloring + "Output", "press Exit", "wait 0.1");
+			Assert.Equal(1, Collector.Count("Dye", 0));
+			play.Do("click Blocks/Chest", "wait 0.1", slot + 3, "click UI Root/Inventory Window/Chest/Slot1", "press Exit", "wait 0.1");
+			Engine.LoadScene("PlayingMobile");
+			play.Do("wait 1", "click Blocks/Chest", "wait 0.1");
+			Assert.Equal("Coal Ore", GameObject.Find("Stations/Chest").GetComponent<ItemStorage>()[0].item.name);
+		}
+	}
+
+	[Fact]
 	public void MiningDropsLootAroundTheBlockThatThePlayerPicksUp()
 	{
 		using (Play play = new Play("PlayingMobile"))

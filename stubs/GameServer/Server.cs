@@ -39,6 +39,7 @@ namespace GameServer
 			new[] { "WELCOME1", "welcome", "ok", "钻石|1|50", "面包|2|5" },
 			new[] { "WELCOME2", "welcome", "ok", "钻石|1|50", "面包|2|5" },
 			new[] { "TNTPACK1", "tnt", "ok", "炸药|3|3" },
+			new[] { "CRAFTKIT", "craft", "ok", "小麦|4|3", "铁锭|5|3", "木棍|6|1", "煤|7|2" },
 			new[] { "OLDCODE1", "old", "expired" },
 			new[] { "VOIDCODE", "void", "void" },
 		};
