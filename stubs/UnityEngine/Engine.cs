@@ -155,11 +155,7 @@ namespace UnityEngine
 				return;
 			if (!b.gameObject.activeInHierarchy)
 			{
-				if (b.enabledState)
-				{
-					b.enabledState = false;
-					Call(b, "OnDisable");
-				}
+				Disable(b);
 				Coroutine.Stop(c => c.owner == b);
 				return;
 			}
@@ -209,13 +205,19 @@ namespace UnityEngine
 		static void Disable(GameObject go)
 		{
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-				if (!b.destroyed && b.enabledState)
-				{
-					b.enabledState = false;
-					Call(b, "OnDisable");
-				}
+				if (!b.destroyed)
+					Disable(b);
 			foreach (Transform child in go.transform)
 				Disable(child.gameObject);
+		}
+
+		static void Disable(MonoBehaviour b)
+		{
+			if (b.enabledState)
+			{
+				b.enabledState = false;
+				Call(b, "OnDisable");
+			}
 		}
 
 		static void Kill(Component c)
@@ -223,11 +225,7 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b != null)
 			{
-				if (b.enabledState)
-				{
-					b.enabledState = false;
-					Call(b, "OnDisable");
-				}
+				Disable(b);
 				Coroutine.Stop(x => x.owner == b);
 				MonoBehaviour.ClearInvokes(b);
 				if (b.awoken)
