@@ -14,7 +14,8 @@ public class WorldManager : MonoBehaviour
 	
 	/// <summary>
 	/// Replaces every character not in ValidCharacters with a space, then trims; a name made only
-	/// of invalid characters throws rather than mapping to the worlds folder itself.
+	/// of invalid characters, or one that names no folder inside the worlds folder (dots only),
+	/// throws rather than mapping to the worlds folder itself or its parent.
 	/// </summary>
 	private string SanitizeName(string text) {
 		System.Text.StringBuilder ret = new System.Text.StringBuilder();
@@ -25,7 +26,8 @@ public class WorldManager : MonoBehaviour
 				ret.Append(" ");
 		}
 		string retS = ret.ToString().Trim();
-		if (retS == string.Empty)
+		string worlds = System.IO.Path.GetFullPath(System.IO.Path.Combine(Application.persistentDataPath, "worlds"));
+		if (retS == string.Empty || new System.IO.DirectoryInfo(System.IO.Path.Combine(worlds, retS)).Parent.FullName != worlds)
 			throw new Exception(T.UI("Invalid world name: [00FF00]{0}[-], use only letters, numbers or space.", text));
 		return retS;
 	}

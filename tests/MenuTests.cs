@@ -88,6 +88,10 @@ public class MenuTests
 			play.Do("click UI Root/Question/Yes");
 			Assert.Contains("not found", play.Do("show UI Root/Error"));
 			Assert.Null(GameObject.Find("UI Root/Question"));
+
+			// A name of dots only names no world: the worlds folder and the saves beside it stay.
+			Assert.ThrowsAny<Exception>(() => GameObject.Find("WorldManager").GetComponent<WorldManager>().Delete(".."));
+			Assert.True(Directory.Exists(Worlds(play)));
 		}
 	}
 
