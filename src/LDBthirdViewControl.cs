@@ -97,7 +97,7 @@ public class LDBthirdViewControl : MonoBehaviour {
 
             // The hit distance minus 1.5 is truncated through uint, so the camera moves in whole
             // units. A miss returns 100, which gives 98 and is clamped to 4.
-            d = (uint)(RayCastForSolid(rayOrigin.position, rayEnd.position) - 1.5f);
+            d = (uint)Mathf.Max(0, RayCastForSolid(rayOrigin.position, rayEnd.position) - 1.5f);
             // After the clamp d is never above 4, so the first branch below never runs; the camera
             // sits 0.3 to 4 units back.
             d = Mathf.Clamp(d, 0.3f, 4);
