@@ -36,9 +36,11 @@ public class LDLocalUsrID:MonoBehaviour
             {
                 _streamReader = File.OpenText(_path + "//" + _name);
                 _text = _streamReader.ReadToEnd();
-                // Passes only when _text is empty, and an empty string never equals a non-empty
-                // id, so a non-empty file with a different id leaves the saves alone.
-                if (string.IsNullOrEmpty(_text) && !_text.Equals(LDUtil.UsrID))
+                // The reader is closed before the id is written again.
+                _streamReader.Close();
+                // A stored id of another user wipes the saves and writes this user's id; an empty
+                // file leaves them alone.
+                if (!string.IsNullOrEmpty(_text) && !_text.Equals(LDUtil.UsrID))
                 {
                     DeleteAll();
                     _instance.WriteID();

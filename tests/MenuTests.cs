@@ -234,6 +234,16 @@ public class MenuTests
 			File.Delete(CharPrefs.GetCharPath("Old"));
 			Engine.LoadScene("Menu");
 			Assert.Equal(8f, InstallVersion.Get());
+
+			// Another user's id in the file wipes the worlds and characters and stamps this user's id.
+			NewWorld(play, "Alpha");
+			CharPrefs.Create("Bob");
+			File.WriteAllText(Worlds(play, "1.bin"), "another");
+			Engine.LoadScene("Menu");
+			Engine.Step();
+			Assert.False(Directory.Exists(Worlds(play, "Alpha")));
+			Assert.False(File.Exists(CharPrefs.GetCharPath("Bob")));
+			Assert.Equal(LDUtil.UsrID, File.ReadAllText(Worlds(play, "1.bin")));
 		}
 	}
 
