@@ -25,8 +25,8 @@ public class LDThirdTime : MonoBehaviour
 	public void CalculateThirdTime ()
 	{
 		float endTime = Time.time;
-		// The seconds are divided by 3600 and then by 60. For example, 3600 s gives 1/60.
-		float time = (endTime - startTime) / 3600 / 60;
+		// The seconds are divided by 3600: the sum is in hours. For example, 3600 s gives 1.
+		float time = (endTime - startTime) / 3600;
 		LDGameState.ThirdTimeSum += time;
 	}
 }

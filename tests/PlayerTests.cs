@@ -142,7 +142,7 @@ public class PlayerTests
 			Assert.Equal(-4, view.localPosition.z);
 			play.Do("click UI Root/Settings Window/Main/Controls/Third Person", "wait 0.5");
 			Assert.Null(GameObject.Find("Player/Player"));
-			Assert.InRange((LDGameState.ThirdTimeSum - before) * 3600 * 60, 36.3f, 37.1f);
+			Assert.InRange((LDGameState.ThirdTimeSum - before) * 3600, 36.3f, 37.1f);
 		}
 	}
 
