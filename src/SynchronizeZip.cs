@@ -145,20 +145,24 @@ public class SynchronizeZip : MonoBehaviour
         string tmpPath = Path.Combine(Application.persistentDataPath, "tmp");
         Directory.CreateDirectory(tmpPath);
         string zipPath = Path.Combine(tmpPath, worldName + ".zip");
+        bool failed = false;
 
         IEnumerator syncYield = client.DownloadFile(ROOT.auto, remoteWorldPath, zipPath,
             m => { },
-            error => { Debug.Log(error); },
+            error => { Debug.Log(error); failed = true; },
             null, null,
             true);
         while (syncYield.MoveNext())
             yield return syncYield.Current;
+        if (failed)
+            yield break;
 
         Zipper.UnzipFolder(zipPath, worldPath);
         string dummyPath = GetWorldPath(worldName);
         dummyPath = Path.Combine(dummyPath, "dummy");
         Directory.CreateDirectory(dummyPath);
         Directory.Delete(dummyPath);
+        Directory.SetLastWriteTime(worldPath, modifiedTime);
         File.Delete(zipPath);
     }
 
@@ -169,13 +173,16 @@ public class SynchronizeZip : MonoBehaviour
         string remoteCharPath = GetRemoteCharPath(charName);
         string tmpPath = Path.Combine(Application.persistentDataPath, "characters");
         Directory.CreateDirectory(tmpPath);
+        bool failed = false;
 
         IEnumerator syncYield = client.DownloadFile(ROOT.auto, remoteCharPath, charPath,
             m => { },
-            error => { Debug.Log(error); },
+            error => { Debug.Log(error); failed = true; },
             null, null, true);
         while (syncYield.MoveNext())
             yield return syncYield.Current;
+        if (failed)
+            yield break;
         File.SetLastWriteTime(charPath, modifiedTime);
     }
 

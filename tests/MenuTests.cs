@@ -210,11 +210,39 @@ public class MenuTests
 
 			File.Delete(Path.Combine(remote, "worlds", "Here.zip"));
 			File.Delete(Path.Combine(remote, "characters", "New.chr"));
+			DateTime thereDate = File.GetLastWriteTimeUtc(Path.Combine(remote, "worlds", "There.zip"));
 			sync.SendMessage("LinkSuccess", new oAuthToken());
 			play.Do("wait 2");
 			Assert.False(Directory.Exists(Worlds(play, "Here")));
 			Assert.False(File.Exists(Path.Combine(chars, "New.chr")));
 			Assert.True(File.Exists(Path.Combine(chars, "Old.chr")));
+			// The downloaded world kept the remote's date, so it is not uploaded again.
+			Assert.Equal(thereDate, File.GetLastWriteTimeUtc(Path.Combine(remote, "worlds", "There.zip")));
+		}
+	}
+
+	[Fact]
+	public void ASyncWhoseDownloadsFailSkipsThemAndFinishes()
+	{
+		using (Play play = new Play())
+		{
+			string remote = Path.Combine(play.DataPath, "boxit-remote");
+			Directory.CreateDirectory(Path.Combine(remote, "worlds"));
+			Directory.CreateDirectory(Path.Combine(remote, "characters"));
+			File.WriteAllText(Path.Combine(remote, "worlds", "Gone.zip"), "zip");
+			File.WriteAllText(Path.Combine(remote, "characters", "Gone.chr"), "remote");
+
+			GameObject sync = GameObject.Find("UI Root/Sync");
+			sync.SendMessage("LinkSuccess", new oAuthToken());
+			Engine.Step();
+			// Listed in the delta, gone before the download.
+			File.Delete(Path.Combine(remote, "worlds", "Gone.zip"));
+			File.Delete(Path.Combine(remote, "characters", "Gone.chr"));
+			string printed = play.Do("wait 2");
+			Assert.Contains("Not found: /worlds/Gone.zip", printed);
+			Assert.DoesNotContain("Exception", printed);
+			Assert.Equal(1f, sync.GetComponent<SynchronizeZip>().fillLevel.fillAmount);
+			Assert.False(Directory.Exists(Worlds(play, "Gone")));
 		}
 	}
 
