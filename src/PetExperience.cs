@@ -172,10 +172,7 @@ public class PetExperience : MonoBehaviour
 
             StartCoroutine(Talk());
 
-            if (!fixedSize)
-            {
-                AdjustSize();
-            }
+            AdjustSize();
 
             if (OnLevelUp != null)
             {

@@ -47,6 +47,21 @@ public class PetTests
 	}
 
 	[Fact]
+	public void AFixedSizePetKeepsItsSizeButGainsSpeedAndRangeWithItsLevel()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			GameObject dragon = GameObject.Find("Mobs/Dragon");
+			PetExperience pet = dragon.GetComponent<PetExperience>();
+			pet.fixedSize = true;
+			pet.AddjustCurrentExperience(101);
+			Assert.Equal(1, pet.curLvl);
+			Assert.Equal(1f, dragon.transform.localScale.x);
+			Assert.Equal(Mathf.Lerp(5, 8, 1f / 49), dragon.GetComponent<BehaviourController>().attackRange, 4);
+		}
+	}
+
+	[Fact]
 	public void PetIsRenamedThroughTheNamingPanelAndKeepsItsName()
 	{
 		using (Play play = new Play("PlayingMobile"))
