@@ -19,8 +19,8 @@ public class LvlValueDisplay : MonoBehaviour
 
     void UpdateLevel(int curLvl)
     {
-        // curLvl is zero-based, so level 0 shows as "1"; levels below 10 get a leading space to
-        // keep the width steady.
-        label.text = (curLvl < 10 ? " " : string.Empty) + (curLvl + 1).ToString();
+        // curLvl is zero-based, so level 0 shows as "1"; shown levels below 10 get a leading space
+        // to keep the width steady.
+        label.text = (curLvl < 9 ? " " : string.Empty) + (curLvl + 1).ToString();
     }
 }

@@ -68,13 +68,14 @@ public class PetExperience : MonoBehaviour
         float currentHealth = CharPrefs.Current().GetFloat(this.gameObject.name + " CurHealth", health.maxHealth);
 
         // Level is rebuilt from saved max health, since each level adds hpEachLvl; the saved level
-        // is overridden when the two disagree.
+        // (and the experience cap with it) is overridden when the two disagree.
         int hcurlvl = (int)((maxHealth-health.maxHealth)/hpEachLvl);
 
         if (curLvl != hcurlvl)
         {
             Debug.LogWarning("PET EXP: Current level does not match calculated level", gameObject);
             curLvl = hcurlvl;
+            maxExp = CalculateMaxExp(curLvl);
         }
 
         health.maxHealth = maxHealth;
