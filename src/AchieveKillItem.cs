@@ -49,9 +49,7 @@ public class AchieveKillItem : AchieveKill
 	
 	void OnKilled(byte mob, InvBaseItem hitBy)
 	{
-		if (hitBy == null)
-			return;
-		string name = hitBy.name;
+		string name = hitBy != null ? hitBy.name : "Hand";
 		if (name.Contains("Arrow"))
 			name = "Bow";
                

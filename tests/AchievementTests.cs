@@ -1,3 +1,5 @@
+using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -96,6 +98,23 @@ public class AchievementTests
 
 			db.Killed(MOBTypes.Wolf, InvDatabase.FindByName("Arrow"));
 			Assert.Contains("Notification: Achievement unlocked: Archer", play.Output);
+		}
+	}
+
+	[Fact]
+	public void KillsWithTheBareHandCountForAHandAchievement()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			play.Do("wait 0.5");
+			AchieveXml xml = (AchieveXml)new XmlSerializer(typeof(AchieveXml)).Deserialize(new StringReader(
+				"<achievements><achievement title=\"Boxer\"><kill enemy=\"Zombie\" item=\"Hand\" /></achievement></achievements>"));
+			Achievement boxer = new Achievement(xml.achievements[0]);
+			boxer.Start();
+			play.Do("send Player Hit Zombie");
+			Assert.True(boxer.Verify());
+			Assert.Equal("Kill Zombie with the Hand.", boxer.GetDesc());
+			boxer.OnDestroy();
 		}
 	}
 
