@@ -9,11 +9,15 @@ public class QuestReward : QuestOptionAction
 
 	/// <summary>
 	/// Order decides the type when several fields are set: recipe wins over item, item over exp. A
-	/// blocked custom item or an empty reward returns null.
+	/// blocked custom item, an item or recipe that is not found, or an empty reward returns null.
 	/// </summary>
 	public static QuestReward Create(QuestXml.Reward rewardsXml, Quest quest)
 	{
-		if(!string.IsNullOrEmpty(rewardsXml.recipe)) return new QuestRewardRecipe(rewardsXml, quest);
+		if(!string.IsNullOrEmpty(rewardsXml.recipe))
+		{
+			QuestRewardRecipe reward = new QuestRewardRecipe(rewardsXml, quest);
+			if(reward.recipe != null) return reward;
+		}
 		else if(!string.IsNullOrEmpty(rewardsXml.item))
 		{
 			bool canSpawn = true;
@@ -31,7 +35,11 @@ public class QuestReward : QuestOptionAction
 					}
 				}
 			}
-			if(canSpawn) return new QuestRewardItem(rewardsXml, quest);
+			if(canSpawn)
+			{
+				QuestRewardItem reward = new QuestRewardItem(rewardsXml, quest);
+				if(reward.item != null) return reward;
+			}
 		}
 		else if(rewardsXml.exp != 0) return new QuestRewardExp(rewardsXml,quest);
 		else Debug.LogWarning("QUEST REWARD: Invalid type");
@@ -70,7 +78,7 @@ public class QuestRewardExp : QuestReward
 
 public class QuestRewardItem : QuestReward
 {
-	protected InvGameItem item;
+	public InvGameItem item;
 
 	public QuestRewardItem(QuestXml.Reward rewardsXml, Quest quest) : base(rewardsXml, quest)
 	{
@@ -113,7 +121,7 @@ public class QuestRewardItem : QuestReward
 
 public class QuestRewardRecipe : QuestReward
 {
-	private Recipe recipe;
+	public Recipe recipe;
 
 	public QuestRewardRecipe(QuestXml.Reward rewardXml, Quest quest) : base(rewardXml, quest)
 	{

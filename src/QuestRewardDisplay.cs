@@ -41,7 +41,9 @@ public class QuestRewardDisplay : QuestDrawable
 			switch (QuestReward.GetType(reward))
 			{
 			case QuestReward.Type.Item:
-				AddItem(parent, InvDatabase.CreateItem(reward.item, (byte)reward.data, reward.count), Color.white);
+				InvGameItem item = InvDatabase.CreateItem(reward.item, (byte)reward.data, reward.count);
+				if (item != null)
+					AddItem(parent, item, Color.white);
 				break;
 			case QuestReward.Type.Recipe:
 				AddRecipe(parent, reward.recipe, reward.type);

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +21,12 @@ public class QuestTests
 		CharPrefs.Current().Save();
 		Engine.LoadScene("PlayingMobile");
 		play.Do("wait 3");
+	}
+
+	/// <summary>A quest of the test's own, read by the game's loader.</summary>
+	static Quest Load(string xml)
+	{
+		return new Quest((QuestXml)new XmlSerializer(typeof(QuestXml)).Deserialize(new StringReader(xml)));
 	}
 
 	[Fact]
@@ -78,6 +86,25 @@ public class QuestTests
 			Assert.Equal(0, Collector().Count("Stone", 0));
 			Assert.Equal(4, Collector().Count("Planks", 0));
 			Assert.Equal(exp + 50, QuestManager.instance.playerExp.curExp);
+		}
+	}
+
+	[Fact]
+	public void RewardsNamingAMissingItemOrRecipeAreLeftOutAndTheOthersGiven()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			play.Do("wait 3");
+			Quest quest = Load("<quest npc=\"Guide\" title=\"Gifts\"><step id=\"#start\"><rewards><reward item=\"Nothing\" /><reward exp=\"10\" /></rewards><option text=\"Take\" to=\"#end\">" +
+				"<reward item=\"Nothing\" /><reward recipe=\"Nothing\" type=\"Table\" /><reward exp=\"10\" /></option></step></quest>");
+			quest.Start();
+			QuestManager.instance.ShowQuest(quest, null);
+			int exp = QuestManager.instance.playerExp.curExp;
+			string shown = play.Do("wait 0.2", "show " + Window, "click " + Window + "/Option1", "wait 0.5");
+			Assert.Contains("Quest Label(Clone): +10 Exp", shown);
+			Assert.Contains("REWARD: 10 Exp", shown);
+			Assert.Equal(exp + 10, QuestManager.instance.playerExp.curExp);
+			Assert.True(quest.IsComplete());
 		}
 	}
 
