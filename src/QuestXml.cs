@@ -624,9 +624,9 @@ public class QuestXml
 		}
 
 		/// <summary>
-		/// Does not chain to NodeOption(NodeOption), so inverse is not carried into the copy.
+		/// Chains to NodeOption(NodeOption), which copies inverse.
 		/// </summary>
-		public Action(Action action)
+		public Action(Action action) : base(action)
 		{
 			if(action.ignore != null)
 				ignore = action.ignore.Clone();

@@ -109,6 +109,14 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void ACopiedObjectiveKeepsItsInverse()
+	{
+		QuestXml.Collect collect = new QuestXml.Collect("Stone", 0, 3);
+		collect.inverse = new QuestXml.Node();
+		Assert.NotNull(((QuestXml.Collect)collect.Clone()).inverse);
+	}
+
+	[Fact]
 	public void AKillEndsWelcomeWithItsRewardsAndItsCompletionStartsCrafting()
 	{
 		using (Play play = new Play("PlayingMobile"))
