@@ -30,6 +30,7 @@ public class AchieveDaily : AchieveOption
 		
 		// count the daily quests they already completed
 		questManager.OnQuestComplete += OnQuestComplete;
+		complete = 0;
 		foreach (var quest in questManager.questsTitle.Values)
 		{
 			if (quest.isDaily)

@@ -151,6 +151,10 @@ public class AchievementTests
 			Quest daily = quests.questsTitle["Daily Bread"];
 			quests.CompleteQuest(daily);
 			quests.CompleteQuest(daily);
+			// A second start of the achievement counts the completed daily quests afresh.
+			play.Do(Open, "wait 0.1", "send UI Root/Achievements/Categories OnRadio Progress", "wait 0.1");
+			Row("Regular").achieve.Start();
+			play.Do("press Exit", "wait 0.1");
 			Assert.DoesNotContain("unlocked: Regular", play.Output);
 			quests.CompleteQuest(daily);
 			Assert.Contains("Notification: Achievement unlocked: Regular", play.Output);
