@@ -66,7 +66,8 @@ public class QuestOptionAuto : QuestOption
 			yield return new WaitForEndOfFrame();
 		}
 
-		// Checked again because the step could change during the end delay.
+		// Checked again because the step could change during the end delay; either way the option
+		// is re-armed.
 		if(quest.StepID == step)
 		{
 			foreach(QuestOptionNode action in actions)
@@ -76,6 +77,10 @@ public class QuestOptionAuto : QuestOption
 			
 			autoActivate = true;
 			quest.Advance(to);
+		}
+		else
+		{
+			autoActivate = true;
 		}
 	}
 }

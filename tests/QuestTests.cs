@@ -109,6 +109,26 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void AnAutomaticOptionLeftDuringItsEndDelayActsAgainOnItsStepsReturn()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			play.Do("wait 3");
+			Quest quest = Load("<quest npc=\"Guide\" title=\"Auto\"><step id=\"#start\"><option auto=\"done\" end=\"1\" /></step>" +
+				"<step id=\"other\" /><step id=\"done\" /></quest>");
+			quest.Start();
+			play.Do("wait 0.5");
+			quest.Advance("other");
+			play.Do("wait 1");
+			Assert.Equal("other", quest.StepID);
+
+			quest.Advance("#start");
+			play.Do("wait 2");
+			Assert.Equal("done", quest.StepID);
+		}
+	}
+
+	[Fact]
 	public void ACopiedObjectiveKeepsItsInverse()
 	{
 		QuestXml.Collect collect = new QuestXml.Collect("Stone", 0, 3);
