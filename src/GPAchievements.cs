@@ -23,8 +23,8 @@ public class GPAchievements : IAchievementHandler
 		Debug.Log("GP ACHIEVE: Load");
 		Social.LoadAchievements((IAchievement[] achievements) => {
 			string msg = string.Empty;
-			// The success event fires only when at least one achievement comes back. An empty
-			// result raises neither event, so the manager stays subscribed.
+			// The success event fires only when at least one achievement comes back; an empty
+			// result (also what a failed load gives) raises the failure event.
 			if (achievements.Length > 0)
 			{
 				if (OnLoadSuccessful != null)
@@ -35,6 +35,8 @@ public class GPAchievements : IAchievementHandler
 					msg += item.id + " " + item.percentCompleted + " " + item.completed + " " + item.lastReportedDate + "\n";
 				}
 			}
+			else if (OnLoadFailed != null)
+				OnLoadFailed();
 			Debug.Log("GP ACHIEVE: Achievements\n" + msg);
 		});
 		return true;

@@ -119,6 +119,16 @@ public class AchievementTests
 	}
 
 	[Fact]
+	public void AnEmptyLoadFromTheSignInServiceIsReportedAsFailed()
+	{
+		GPAchievements handler = new GPAchievements();
+		bool failed = false;
+		handler.OnLoadFailed += () => failed = true;
+		handler.Load();
+		Assert.True(failed);
+	}
+
+	[Fact]
 	public void BrokenBlocksCountAndThoseWithAToolOnlyWhileItIsHeld()
 	{
 		using (Play play = new Play("PlayingMobile"))
