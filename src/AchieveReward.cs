@@ -3,17 +3,20 @@ using UnityEngine;
 public abstract class AchieveReward : AchieveAction
 {
 	/// <summary>
-	/// Precedence is recipe, then item, then exp. A reward with none of these yields null.
+	/// Precedence is recipe, then item, then exp. A reward with none of these, or naming an item
+	/// or recipe that is not found, yields null.
 	/// </summary>
 	public static AchieveReward Create(AchieveXml.Reward rewardXml)
 	{
 		if (!string.IsNullOrEmpty(rewardXml.recipe))
 		{
-			return new AchieveRewardRecipe(rewardXml);
+			AchieveRewardRecipe reward = new AchieveRewardRecipe(rewardXml);
+			return reward.recipe != null ? reward : null;
 		}
 		else if (!string.IsNullOrEmpty(rewardXml.item))
 		{
-			return new AchieveRewardItem(rewardXml);
+			AchieveRewardItem reward = new AchieveRewardItem(rewardXml);
+			return reward.item != null ? reward : null;
 		}
 		else if (rewardXml.exp > 0)
 		{
@@ -71,7 +74,7 @@ public sealed class AchieveRewardExp : AchieveReward
 
 public sealed class AchieveRewardItem : AchieveReward
 {
-	InvGameItem item;
+	public InvGameItem item;
 	
 	public AchieveRewardItem(AchieveXml.Reward rewardXml)
 	{
@@ -132,7 +135,7 @@ public sealed class AchieveRewardItem : AchieveReward
 
 public sealed class AchieveRewardRecipe : AchieveReward
 {
-	Recipe recipe;
+	public Recipe recipe;
 	
 	public AchieveRewardRecipe(AchieveXml.Reward rewardXml)
 	{
@@ -140,7 +143,7 @@ public sealed class AchieveRewardRecipe : AchieveReward
 			Helper.ParseEnum<RecipeManager.Category>(rewardXml.type);
 		RecipeManager manager = AchievementManager.FindRecipeManager(category);
 		
-		// When the recipe is not found, this stays null, and Activate would then throw.
+		// When the recipe is not found, this stays null, and Create leaves the reward out.
 		this.recipe = manager.search(rewardXml.recipe, false);
 		if (recipe == null)
 		{
