@@ -30,8 +30,7 @@ public class AchievementCategories : MonoBehaviour
 		var categories = manager.Categories();
 		foreach ( var category in categories )
 		{
-			// Hidden categories get no button but still count in Categories(), so lastRadio below
-			// can name a hidden category.
+			// Hidden categories get no button but still count in Categories().
 			if (category == Achievement.Category.Hide)
 				continue;
 			GameObject item = (GameObject)Object.Instantiate(manager.categoryPrefab);
@@ -67,7 +66,7 @@ public class AchievementCategories : MonoBehaviour
 		first = transform.GetChild(0).gameObject;
 		first.GetComponentInChildren<UICheckbox>().startsChecked = true;
 		first.GetComponent<UIAutoButtonKey>().defaultSelected = true;
-		lastRadio = categories.First().ToString();
+		lastRadio = first.GetComponentInChildren<UIRadioEvent>().value;
 		
 		// Each key's up target is the previous key and its down target is the next, wrapping at
 		// both ends. A single key points down to itself.
