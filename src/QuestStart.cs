@@ -25,8 +25,8 @@ public sealed class QuestStart : QuestOptionNode
 	{
 		QuestManager manager = QuestManager.instance;
 
-		// A finished target quest is not restarted; the window is closed instead.
-		if(!quest.IsComplete())
+		// A finished or unknown target quest is not started; the window is closed instead.
+		if(quest != null && !quest.IsComplete())
 		{
 			manager.currentQuest = quest;
 			manager.StartCoroutine(StartQuest());
