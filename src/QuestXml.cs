@@ -953,18 +953,17 @@ public class QuestXml
     }
 
     /// <summary>
-    /// Both attributes declare a default of 1, but the fields start at 0. When reading, an omitted
-    /// attribute keeps the field value of 0.
+    /// Both attributes default to 1, so an omitted attribute reads as 1.
     /// </summary>
     [Serializable()]
     public class Store : NodeOption
     {
         [XmlAttribute]
         [DefaultValue(1f)]
-        public float min;
+        public float min = 1f;
         [XmlAttribute]
         [DefaultValue(1f)]
-        public float max;
+        public float max = 1f;
 
 		public override QuestOptionNode Create(Quest quest)
 		{
