@@ -1,3 +1,5 @@
+using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -100,6 +102,33 @@ public class AchievementTests
 	}
 
 	[Fact]
+	public void KillsWithTheBareHandCountForAHandAchievement()
+	{
+		using (Play play = new Play("PlayingMobile"))
+		{
+			play.Do("wait 0.5");
+			AchieveXml xml = (AchieveXml)new XmlSerializer(typeof(AchieveXml)).Deserialize(new StringReader(
+				"<achievements><achievement title=\"Boxer\"><kill enemy=\"Zombie\" item=\"Hand\" /></achievement></achievements>"));
+			Achievement boxer = new Achievement(xml.achievements[0]);
+			boxer.Start();
+			play.Do("send Player Hit Zombie");
+			Assert.True(boxer.Verify());
+			Assert.Equal("Kill Zombie with the Hand.", boxer.GetDesc());
+			boxer.OnDestroy();
+		}
+	}
+
+	[Fact]
+	public void AnEmptyLoadFromTheSignInServiceIsReportedAsFailed()
+	{
+		GPAchievements handler = new GPAchievements();
+		bool failed = false;
+		handler.OnLoadFailed += () => failed = true;
+		handler.Load();
+		Assert.True(failed);
+	}
+
+	[Fact]
 	public void BrokenBlocksCountAndThoseWithAToolOnlyWhileItIsHeld()
 	{
 		using (Play play = new Play("PlayingMobile"))
@@ -132,6 +161,10 @@ public class AchievementTests
 			Quest daily = quests.questsTitle["Daily Bread"];
 			quests.CompleteQuest(daily);
 			quests.CompleteQuest(daily);
+			// A second start of the achievement counts the completed daily quests afresh.
+			play.Do(Open, "wait 0.1", "send UI Root/Achievements/Categories OnRadio Progress", "wait 0.1");
+			Row("Regular").achieve.Start();
+			play.Do("press Exit", "wait 0.1");
 			Assert.DoesNotContain("unlocked: Regular", play.Output);
 			quests.CompleteQuest(daily);
 			Assert.Contains("Notification: Achievement unlocked: Regular", play.Output);
