@@ -45,6 +45,11 @@ public class GiftItem : MonoBehaviour
 
 	private void OnPress(bool isPressed)
 	{
+		// A tap passes the item once, on the press; the release passes nothing.
+		if (!isPressed)
+		{
+			return;
+		}
 		Debug.Log("SSSh=");
 		InvDatabase.GameItem gameItem = new InvDatabase.GameItem();
 		// If no name was stored, the name comes from the shown label text instead.

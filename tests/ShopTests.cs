@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -137,6 +138,12 @@ public class ShopTests
 			Assert.Contains("Gift Bag/Name: 新手礼包", shown);
 			Assert.Contains("Gift Bag/Buy/Label: ¥1 购买", shown);
 			Assert.Contains("Gift Bag/Items/Item4/Label: 煤矿石", shown);
+			// A tap on a shown item (NGUI's press, then release) passes it on once.
+			GameObject coal = GameObject.Find("UI Root/Gift Bag/Items/Item4");
+			int before = play.Output.Length;
+			UICamera.Notify(coal, "OnPress", true);
+			UICamera.Notify(coal, "OnPress", false);
+			Assert.Single(Regex.Matches(play.Output.Substring(before), "SSS=Coal Ore"));
 			Assert.Contains("Des: 花费1元获取新手礼包", play.Do("click UI Root/Gift Bag/Buy", "show UI Root/Charge Options"));
 			SDKService.TestAnswerNextPay(1);
 			Assert.Contains("Notification: 领取成功", play.Do("click UI Root/Charge Options/Pay", "wait 2"));
