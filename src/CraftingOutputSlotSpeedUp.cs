@@ -157,7 +157,11 @@ public class CraftingOutputSlotSpeedUp : CraftingOutputSlot
 			}
 		}
 		
+		// CalculateDrop and CalculateNotification run this again while enabled: the handlers are
+		// taken off first so each stays added once.
+		speedUp.OnPurchase -= OnPurchase;
 		speedUp.OnPurchase += OnPurchase;
+		timedFill.OnComplete -= OnComplete;
 		timedFill.OnComplete += OnComplete;
 
 		if (available != null)
