@@ -29,6 +29,7 @@ public class DisplayCurrency : MonoBehaviour
 		DiamondManager.OnChange += OnCurrencyChange;
 		label = label ?? GetComponent<UILabel>();
 		SetLabel(prevPoints);
+		lastTime = Now;
 		StartCoroutine(GradualChangeCurrency());
 	}
 	void OnDisable()
@@ -90,6 +91,8 @@ public class DisplayCurrency : MonoBehaviour
 		// Particles and rotation run until incDuration after the latest change.
 		DateTime finalTime = startTime.AddSeconds(incDuration);
 		yield return new WaitForSeconds((float)(finalTime - Now).TotalSeconds);
+		// A later change moved the end: its own animation stops them then.
+		if (startTime.AddSeconds(incDuration) > finalTime) yield break;
         if (tween != null)
         {
             tween.enabled = false;
