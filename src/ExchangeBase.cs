@@ -52,8 +52,8 @@ public class ExchangeBase : MonoBehaviour {
 	{
 		
 		Data = new WWW(url);
-		// Waits a fixed 10 seconds and does not wait on download completion.
-		yield return new WaitForSeconds(10);
+		// Waits until the download is done.
+		yield return Data;
 		if (Data.error != null)
 		{
 			Debug.Log(Data.error);

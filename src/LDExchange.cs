@@ -252,6 +252,7 @@ public class LDExchange : ExchangeBase
 
     public void getItemName()
     {
+        ListgameItem.Clear();
         for (int i = 0; i < list.Count; i++)
         {
             InvDatabase.GameItem gameItemTmp = new InvDatabase.GameItem();
@@ -268,7 +269,7 @@ public class LDExchange : ExchangeBase
                 if (inventoryCollector.Collect(gameItem))
                 {
                     // ListgameItem must be assigned from outside because it starts as null. It is
-                    // never cleared, so the display builds up over redemptions.
+                    // cleared for each redemption, so the display shows this one's items.
                     ListgameItem.Add(gameItem);
                 }
                 else
