@@ -91,10 +91,11 @@ public class GiftInventory : BaseWindow {
 		if (string.IsNullOrEmpty (recivedList [0])) {
 			recivedList.Clear ();
 		}
-		// If the last claimed day is later than the current day, the stored list is reset to "0";
-		// this Activate still uses the old list it already read.
+		// If the last claimed day is later than the current day, the stored list is reset to "0"
+		// and this Activate drops the list it already read.
 		if (recivedList.Count > 0 && int.Parse (recivedList [recivedList.Count - 1]) > LDDailyAwards.currentNormalDay) {//服务器时间变短了 要清零
 			playerPrefManager.saveStringData (PlayerPrefEnums.PlayerPref_DailyRewardInfo, "0");
+			recivedList.Clear ();
 		}
 
 		// Table children are paired by index with nornalAwards, so the list needs at least as many
@@ -179,7 +180,8 @@ public class GiftInventory : BaseWindow {
 			result = 1;
 		}
 		_UIDraggablePanel.SetDragAmount (result, 0f, false);
-		// This handler is added on each call, so repeated activations stack it up.
+		// Taken off before it is added, so repeated activations keep it added once.
+		_UIDraggablePanel.onDragFinished -= dragPanelFinished;
 		_UIDraggablePanel.onDragFinished += dragPanelFinished;
 		dragPanelFinished ();
 	}
