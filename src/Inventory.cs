@@ -452,7 +452,7 @@ public class Inventory : MonoBehaviour
                 if (inventoryGameObject.activeInHierarchy)
                 {
                     if (moreDiamondWindow.activeInHierarchy)
-                        ShowMoreDiamond(0);
+                        moreDiamondWindow.SetActive(false);
                     else if (UIItemSlot.draggedItem == null)
                     {
                         didClose = true;

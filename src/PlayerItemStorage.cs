@@ -133,7 +133,7 @@ public class PlayerItemStorage : ItemStorage
 			}
 			else
 			{
-				yield break;
+				break;
 			}
 		}
 

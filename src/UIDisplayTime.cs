@@ -20,6 +20,8 @@ public class UIDisplayTime : MonoBehaviour {
 		// Rounds up so the moment the label first shows 00:00 is the moment finalTime is reached,
 		// not a second early.
 		TimeSpan t = labelTime + new TimeSpan(0, 0, 1); //add 1 second to this time, otherwise, it will be one second less.
+		// Once finalTime has passed the label stays at 00:00.
+		if (t < TimeSpan.Zero) t = TimeSpan.Zero;
 		
 		label.text = string.Empty;
 		// Hours are omitted entirely under one hour, giving "mm:ss"; over 99 hours they print with
